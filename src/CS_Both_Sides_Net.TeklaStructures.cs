@@ -399,7 +399,7 @@ namespace PrivaTra
             SetDefaultIntValue(ref Inputs.CbOrientationStartBR, 3);
             SetDefaultIntValue(ref Inputs.CbCCRotatePosStBR, 0);
             SetDefaultIntValue(ref Inputs.CbCCOnPlanePosStBR, 0);
-            SetDefaultIntValue(ref Inputs.CbCCOnPlanePosStBR, 0);
+            SetDefaultIntValue(ref Inputs.CbCCAtDepthPosStBR, 0);
 
             #endregion
 

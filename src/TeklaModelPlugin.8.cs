@@ -116,7 +116,7 @@ namespace PrivaTra
             flangePoints[2] += secondShift;
             flangePoints[3] += secondShift;
             Offset endOffset = new Offset();
-            endOffset.Dx = -(endDistance + Inputs.TxtBeamFlangeGapStart + plateThickness2 / 2);
+            endOffset.Dx = -(endDistance + Inputs.TxtBeamFlangeGapEnd + plateThickness2 / 2);
             beam.EndPointOffset = endOffset;
             beam.Modify();
         }

@@ -206,19 +206,25 @@ namespace Tekla.Structures.Model
         public Offset StartPointOffset = new Offset();
         public Offset EndPointOffset = new Offset();
 
-        /// <summary>Start and end points with the end offsets applied along the beam.</summary>
+        /// <summary>
+        /// Start and end points with the end offsets applied along the beam, in the current plane
+        /// (from the stored beam when it is in the model).
+        /// </summary>
         public ArrayList GetCenterLine(bool withCutsFittings)
         {
-            Vector axisX = new Vector(this.EndPoint - this.StartPoint);
-            axisX.Normalize();
-            return new ArrayList { this.StartPoint + axisX * this.StartPointOffset.Dx, this.EndPoint + axisX * this.EndPointOffset.Dx };
+            return new ArrayList(this.Global().GlobalCenterLine().ConvertAll(Model.CurrentPlane.ToLocal));
         }
 
-        /// <summary>Origin at the start point, X toward the end, Y upward at right angles to X.</summary>
+        /// <summary>
+        /// Origin at the start point, X toward the end, Y upward at right angles to X (for a
+        /// vertical beam, global X), in the current plane.
+        /// </summary>
         public override CoordinateSystem GetCoordinateSystem()
         {
-            Vector[] axes = Axes(this.StartPoint, this.EndPoint, this.ShownIn.VectorToLocal(new Vector(0, 0, 1)), this.ShownIn.VectorToLocal(new Vector(1, 0, 0)));
-            return new CoordinateSystem(new Point(this.StartPoint), axes[0], axes[1]);
+            Beam global = this.Global();
+            Vector[] axes = Axes(global.StartPoint, global.EndPoint);
+            TransformationPlane plane = Model.CurrentPlane;
+            return new CoordinateSystem(plane.ToLocal(global.StartPoint), plane.VectorToLocal(axes[0]), plane.VectorToLocal(axes[1]));
         }
 
         internal override List<List<Point>> GlobalFaces()
@@ -229,24 +235,44 @@ namespace Tekla.Structures.Model
                 return new List<List<Point>>();
             }
 
-            Vector[] axes = Axes(this.StartPoint, this.EndPoint, new Vector(0, 0, 1), new Vector(1, 0, 0));
-            ArrayList centerLine = this.GetCenterLine(true);
+            Vector[] axes = Axes(this.StartPoint, this.EndPoint);
+            List<Point> centerLine = this.GlobalCenterLine();
             Vector up = axes[1] * (height / 2.0);
             Vector side = axes[0].Cross(axes[1]) * (width / 2.0);
-            List<Point> section = new List<Point> { (Point)centerLine[0] - up - side, (Point)centerLine[0] + up - side, (Point)centerLine[0] + up + side, (Point)centerLine[0] - up + side };
-            Vector length = new Vector((Point)centerLine[1] - (Point)centerLine[0]);
+            List<Point> section = new List<Point> { centerLine[0] - up - side, centerLine[0] + up - side, centerLine[0] + up + side, centerLine[0] - up + side };
+            Vector length = new Vector(centerLine[1] - centerLine[0]);
             section = section.ConvertAll(point => point + length * 0.5);
             return Prism(section, length, length.GetLength());
         }
 
-        private static Vector[] Axes(Point start, Point end, Vector up, Vector fallback)
+        /// <summary>The beam in global coordinates: the stored one, or this one when it is not in the model.</summary>
+        private Beam Global()
+        {
+            Beam global = this.Record() as Beam;
+            if (global == null)
+            {
+                global = (Beam)Records.Copy(this, true);
+                Records.Map(global, this.ShownIn.ToGlobal, true);
+            }
+
+            return global;
+        }
+
+        private List<Point> GlobalCenterLine()
+        {
+            Vector axisX = Axes(this.StartPoint, this.EndPoint)[0];
+            return new List<Point> { this.StartPoint + axisX * this.StartPointOffset.Dx, this.EndPoint + axisX * this.EndPointOffset.Dx };
+        }
+
+        private static Vector[] Axes(Point start, Point end)
         {
             Vector axisX = new Vector(end - start);
             axisX.Normalize();
+            Vector up = new Vector(0, 0, 1);
             Vector axisY = new Vector(up - axisX * Vector.Dot(up, axisX));
             if (axisY.GetLength() < 1e-9)
             {
-                axisY = new Vector(fallback - axisX * Vector.Dot(fallback, axisX));
+                axisY = new Vector(1, 0, 0);
             }
 
             axisY.Normalize();

@@ -46,6 +46,57 @@ namespace PrivaTra.Tests
             return Objects().Where(modelObject => modelObject.Identifier.ID > before).ToList();
         }
 
+        /// <summary>
+        /// An empty model with two HEA300 supports 4000 apart and the points across them. Each case
+        /// starts from the origin, as the plug-in's angle math is not exact far from it.
+        /// </summary>
+        internal static List<ModelObject> Build(PluginData data)
+        {
+            Clear();
+            Beam first = Support(0, 0, 0, 6000);
+            Beam second = Support(4000, 0, 4000, 6000);
+            return Build(data, new Point(0, 3000, 0), new Point(4000, 3000, 0), first, second);
+        }
+
+        internal static void Clear()
+        {
+            new Model().GetWorkPlaneHandler().SetCurrentTransformationPlane(new TransformationPlane());
+            foreach (ModelObject modelObject in Objects())
+            {
+                modelObject.Delete();
+            }
+        }
+
+        internal static Beam Fold(List<ModelObject> added)
+        {
+            return added.OfType<Beam>().Single();
+        }
+
+        internal static T Attribute<T>(Component component, string name)
+        {
+            object value = default(T);
+            object[] arguments = { name, value };
+            Assert.True((bool)typeof(Component).GetMethod("GetAttribute", new[] { typeof(string), typeof(T).MakeByRefType() }).Invoke(component, arguments));
+            return (T)arguments[1];
+        }
+
+        internal static List<Point> Positions(BoltArray bolts)
+        {
+            Assert.True(bolts.Select());
+            return bolts.BoltPositions.Cast<Point>().ToList();
+        }
+
+        internal static int Cuts(Part part)
+        {
+            int count = 0;
+            for (ModelObjectEnumerator cuts = part.GetBooleans(); cuts.MoveNext();)
+            {
+                count++;
+            }
+
+            return count;
+        }
+
         internal static List<ModelObject> Objects()
         {
             List<ModelObject> objects = new List<ModelObject>();
