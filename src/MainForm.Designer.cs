@@ -328,7 +328,9 @@ namespace PrivaTra
             this.SecondaryBranchComponentCatalog.SelectionDone += new System.EventHandler(this.HandleFourthSelectionChanged);
             this.PrimaryBranchComponentTextBox.TextChanged += new System.EventHandler(this.HandleBranchTextChanged);
             this.SecondaryBranchComponentTextBox.TextChanged += new System.EventHandler(this.HandleBranchSecondTextChanged);
+            this.PrimaryBranchConnectionComboBox.SelectedIndexChanged += new System.EventHandler(this.SaveFirstAttribute);
             this.PrimaryBranchConnectionComboBox.TextChanged += new System.EventHandler(this.SaveFirstAttribute);
+            this.SecondaryBranchConnectionComboBox.SelectedIndexChanged += new System.EventHandler(this.SaveSecondAttribute);
             this.SecondaryBranchConnectionComboBox.TextChanged += new System.EventHandler(this.SaveSecondAttribute);
             this.GroupSidesComboBox.SelectedIndexChanged += new System.EventHandler(this.ApplyGroupALayout);
             this.PanelSidesComboBox.SelectedIndexChanged += new System.EventHandler(this.ApplyGroupBLayout);
