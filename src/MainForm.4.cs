@@ -25,7 +25,7 @@ namespace PrivaTra
 
 		/// <summary>
 		/// Lists the attribute files the model has for the named component: "standard" first, then
-		/// every file named "file.component" in the attributes folder under XS_PROJECT.
+		/// every file named "file.component" in the attributes folder under XS_PROJECT, by name.
 		/// </summary>
 		private void UpdateConnectionFromText(string componentName, ComboBox comboBox)
 		{
@@ -36,7 +36,9 @@ namespace PrivaTra
 			string attributeFolder = Path.Combine(modelPath.Split(';')[0], "attributes");
 			if (componentName != string.Empty && Directory.Exists(attributeFolder))
 			{
-				foreach (string file in Directory.GetFiles(attributeFolder, "*." + componentName))
+				string[] files = Directory.GetFiles(attributeFolder, "*." + componentName);
+				Array.Sort(files, StringComparer.Ordinal);
+				foreach (string file in files)
 				{
 					string attributeFile = Path.GetFileNameWithoutExtension(file);
 					if (!comboBox.Items.Contains(attributeFile))

@@ -373,7 +373,7 @@ namespace PrivaTra
         private T AddField<T>(TableLayoutPanel page, string key, T control) where T : Control
         {
             Label label = new Label();
-            label.Text = key;
+            label.Text = key ?? control.GetType().Name;
             label.AutoSize = true;
             control.Width = 240;
             if (key != null)

@@ -117,11 +117,6 @@ namespace Tekla.Structures.Model
         internal static TransformationPlane CurrentPlane = new TransformationPlane();
         private static int lastId;
 
-        public bool GetConnectionStatus()
-        {
-            return true;
-        }
-
         public WorkPlaneHandler GetWorkPlaneHandler()
         {
             return new WorkPlaneHandler();

@@ -22,8 +22,6 @@ namespace Tekla.Structures.Model
     public class Offset
     {
         public double Dx;
-        public double Dy;
-        public double Dz;
     }
 
     public class Position
@@ -283,7 +281,6 @@ namespace Tekla.Structures.Model
     public class Chamfer
     {
         public double X;
-        public double Y;
         public ChamferTypeEnum Type;
 
         public enum ChamferTypeEnum

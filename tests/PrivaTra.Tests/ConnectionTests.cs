@@ -12,9 +12,8 @@ namespace PrivaTra.Tests
         [Fact]
         public void TwoSupportsGiveTheFoldBeamPlatesHelperComponentBentPlateAndBolts()
         {
-            Fixture.Clear();
-            Beam first = Fixture.Support(0, 0, 0, 6000);
-            Beam second = Fixture.Support(4000, 0, 4000, 6000);
+            Beam[] supports = Fixture.Supports();
+            Beam first = supports[0], second = supports[1];
             List<ModelObject> added = Fixture.Build(
                 Fixture.Data("Name", "FOLD", "Class", "5", "PartPrefix", "P", "PartStartNumber", "3", "AssemblyPrefix", "A", "AssemblyStartNumber", "4", "BendRadius", "20", "BoltCount", "3"),
                 new Point(0, 3000, 0), new Point(4000, 3000, 0), first, second);
@@ -77,9 +76,8 @@ namespace PrivaTra.Tests
         [Fact]
         public void TheSupportNearerTheFirstPointIsTheStartSide()
         {
-            Fixture.Clear();
-            Beam near = Fixture.Support(0, 0, 0, 6000);
-            Beam far = Fixture.Support(4000, 0, 4000, 6000);
+            Beam[] supports = Fixture.Supports();
+            Beam near = supports[0], far = supports[1];
             List<ModelObject> added = Fixture.Build(Fixture.Data(), new Point(0, 3000, 0), new Point(4000, 3000, 0), far, near);
             Assert.Equal(new[] { near.Identifier.ID, far.Identifier.ID }, added.OfType<BoltArray>().Select(bolt => bolt.PartToBeBolted.Identifier.ID));
 

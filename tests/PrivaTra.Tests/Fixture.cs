@@ -47,15 +47,20 @@ namespace PrivaTra.Tests
         }
 
         /// <summary>
-        /// An empty model with two HEA300 supports 4000 apart and the points across them. Each case
-        /// starts from the origin, as the plug-in's angle math is not exact far from it.
+        /// Builds across two supports. Each case starts from the origin, as the plug-in's angle math
+        /// is not exact far from it.
         /// </summary>
         internal static List<ModelObject> Build(PluginData data)
         {
+            Beam[] supports = Supports();
+            return Build(data, new Point(0, 3000, 0), new Point(4000, 3000, 0), supports[0], supports[1]);
+        }
+
+        /// <summary>An empty model with two HEA300 supports along y, at x = 0 and x = 4000.</summary>
+        internal static Beam[] Supports()
+        {
             Clear();
-            Beam first = Support(0, 0, 0, 6000);
-            Beam second = Support(4000, 0, 4000, 6000);
-            return Build(data, new Point(0, 3000, 0), new Point(4000, 3000, 0), first, second);
+            return new[] { Support(0, 0, 0, 6000), Support(4000, 0, 4000, 6000) };
         }
 
         internal static void Clear()

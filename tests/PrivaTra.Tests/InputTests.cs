@@ -18,9 +18,8 @@ namespace PrivaTra.Tests
         [Fact]
         public void TwoPointsAndTwoBeamsGiveFourInputs()
         {
-            Fixture.Clear();
-            Beam first = Fixture.Support(0, 0, 0, 6000);
-            Beam second = Fixture.Support(4000, 0, 4000, 6000);
+            Beam[] supports = Fixture.Supports();
+            Beam first = supports[0], second = supports[1];
             List<InputDefinition> input = Pick("2000 1000 0\n2000 5000.5 0\n" + first.Identifier.ID + "\n" + second.Identifier.ID + "\n");
             Assert.Equal(4, input.Count);
             Assert.Equal(new Point(2000, 1000, 0), (Point)input[0].GetInput());
@@ -53,9 +52,8 @@ namespace PrivaTra.Tests
         [Fact]
         public void TheLicenceCheckRefusesSoRunBuildsNothing()
         {
-            Fixture.Clear();
-            Beam first = Fixture.Support(0, 0, 0, 6000);
-            Beam second = Fixture.Support(4000, 0, 4000, 6000);
+            Beam[] supports = Fixture.Supports();
+            Beam first = supports[0], second = supports[1];
             List<InputDefinition> input = Pick("0 3000 0\n4000 3000 0\n" + first.Identifier.ID + "\n" + second.Identifier.ID + "\n");
             Assert.True(new TeklaModelPlugin(Fixture.Data()).Run(input));
             Assert.Equal(new[] { first.Identifier.ID, second.Identifier.ID }, Fixture.Objects().Select(modelObject => modelObject.Identifier.ID));
