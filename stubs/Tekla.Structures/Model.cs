@@ -1,7 +1,8 @@
 // Stand-in for the Tekla Structures Open API (Tekla.Structures, Tekla.Structures.Model): one
 // in-memory model per process with work planes. Objects are stored in global coordinates; an
 // instance shows its values in the plane that was current when it was inserted, modified or last
-// selected. Not the vendor's code.
+// selected, while a part's centre line, coordinate system and solid are read in the current plane,
+// as the plug-in's calls expect. Not the vendor's code.
 namespace Tekla.Structures
 {
     using System;
