@@ -144,7 +144,8 @@ namespace PrivaTra {
       if (depthPlaneSet) { depthPlane.End(); } // đóng sketchplane
     }
     private void ConfigureComponent(ref Tekla.Structures.Model.Component component, string componentName, string attributeFile, Tekla.Structures.Geometry3d.Point inputPoint, List<Tekla.Structures.Geometry3d.Point> points, int useFromAttributes, int[] positions, double[] offsets, bool depthPlaneSet, int lateralSide) {
-      Tekla.Structures.Geometry3d.Point secondInput = new Tekla.Structures.Geometry3d.Point(points[1]);
+      // With orientation 0 no clip points are computed; the second input is then not added.
+      Tekla.Structures.Geometry3d.Point secondInput = new Tekla.Structures.Geometry3d.Point(points.Count > 1 ? points[1] : inputPoint);
       // The lateral shift is applied to the copies used as component input, not to the caller's
       // points.
       ShiftPointsLaterally(ref inputPoint, ref secondInput,lateralSide);

@@ -165,6 +165,10 @@ namespace PrivaTra.Tests
                 Assert.Equal(0, Fixture.Attribute<int>(component, "Part_Clipped"));
                 Assert.Equal(12, System.Math.Abs(Fixture.Attribute<double>(component, "On_Plane_Offset")));
             }
+
+            // Orientation 0 computes no clip points; the components still go in.
+            added = Fixture.Build(Fixture.Data("ImgLCCStart", "2", "TxtConnStartBR", "ShearTab", "CbOrientationSBR", "0"));
+            Assert.Equal(2, added.OfType<Component>().Count(component => component.Name == "ShearTab"));
         }
 
         [Theory]
