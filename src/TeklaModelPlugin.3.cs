@@ -183,10 +183,9 @@ namespace PrivaTra {
       // Parts are gathered into a list first, so deleting them does not happen while the child
       // enumerator is still being walked.
       while (children.MoveNext()) { if (children.Current is Tekla.Structures.Model.Part) { parts.Add(children.Current as Tekla.Structures.Model.Part); } }
-      Tekla.Structures.Model.BooleanPart cut = new Tekla.Structures.Model.BooleanPart();
-      // Each generated part is reclassed and used as the operative part of a cut on bentPlate,
-      // then deleted from the model.
-      foreach (Tekla.Structures.Model.Part part in parts) { part.Class = "101010";cut.Father = bentPlate;cut.OperativePart = part;cut.Insert();part.Delete();}
+      // Each generated part is reclassed and used as the operative part of its own cut on
+      // bentPlate, then deleted from the model.
+      foreach (Tekla.Structures.Model.Part part in parts) { Tekla.Structures.Model.BooleanPart cut = new Tekla.Structures.Model.BooleanPart(); part.Class = "101010";cut.Father = bentPlate;cut.OperativePart = part;cut.Insert();part.Delete();}
     }
    
     private void InsertEndConnections(Tekla.Structures.Geometry3d.Point startPoint, Tekla.Structures.Geometry3d.Point endPoint, Tekla.Structures.Geometry3d.Point startReference, Tekla.Structures.Geometry3d.Point endReference, Tekla.Structures.Model.Beam beam, System.Collections.ArrayList inputPoints, Tekla.Structures.Geometry3d.Point origin) {
