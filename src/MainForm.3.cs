@@ -385,6 +385,7 @@ namespace PrivaTra
                 if (profileSelectionForm.DialogResult ==
                     DialogResult.OK)
                     text = profileSelectionForm.SelectedProfile;
+                profileSelectionForm.Dispose();
 
                 return text;
             }

@@ -162,8 +162,8 @@ namespace PrivaTra
         }
 
         /// <summary>
-        /// Nothing is built unless the licence check grants permission. The method returns true in
-        /// every case, and any exception during building is swallowed.
+        /// Nothing is built unless the licence check grants permission. The method returns false
+        /// when building throws, and true otherwise.
         /// </summary>
         public override bool Run(List<InputDefinition> input)
         {
@@ -193,7 +193,7 @@ namespace PrivaTra
                 }
                 catch
                 {
-                    
+                    return false;
                 }
             }
 
