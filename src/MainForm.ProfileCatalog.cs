@@ -1,9 +1,7 @@
-using System;
 using Tekla.Structures.Model;
 using Tekla.Structures.Catalogs;
 using Tekla.Structures.Dialog;
 using System.Collections.Generic;
-using Tekla.Structures.Dialog.UIControls;
 using System.Windows.Forms;
 
 #pragma warning disable CS3021,CS1591,CS0108

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Tekla.Structures.Dialog;
-using Tekla.Structures.Dialog.UIControls;
 
 namespace PrivaTra
 {

@@ -1,12 +1,6 @@
 namespace PrivaTra
 {
-	using Tekla.Structures.Model;
-	using Tekla.Structures.Model.UI;
 	using Tekla.Structures.Plugins;
-	using System.Windows.Forms;
-	using Tekla.Structures;
-	using Tekla.Structures.Geometry3d;
-	using Tekla.Structures.Filtering.Categories;
 
 	/// <summary>
 	/// Carries every plugin setting between the dialog and the modelling tool. Each field is bound

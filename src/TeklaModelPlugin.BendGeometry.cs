@@ -1,17 +1,8 @@
 using System;
-using System.CodeDom.Compiler;
 using System.Collections.Generic;
-using System.Linq;
-using System.Windows.Forms;
 using Tekla.Structures.Geometry3d;
 using Tekla.Structures.Model;
-using Tekla.Structures.Model.UI;
 using Tekla.Structures.Plugins;
-using Tekla.Structures;
-using Tekla.Structures.Model.Operations;
-using Tekla.Structures.Catalogs;
-using TSM = Tekla.Structures.Model;
-using TSMUI = Tekla.Structures.Model.UI;
 using cs_net_lib;
 
 namespace PrivaTra

@@ -1,20 +1,14 @@
 using cs_net_lib;
-using cs_net_lib.Common;
-using lib = cs_net_lib;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using Tekla.Structures.Model;
-using Tekla.Structures.Model.UI;
 using Tekla.Structures.Geometry3d;
 using Tekla.Structures.Plugins;
 using Identifier = Tekla.Structures.Identifier;
 using Plane = Tekla.Structures.Model.Position.PlaneEnum;
 using Depth = Tekla.Structures.Model.Position.DepthEnum;
 using Rotation = Tekla.Structures.Model.Position.RotationEnum;
-using Operation = Tekla.Structures.Model.Operations.Operation;
-using System.Security.Policy;
-using System.Runtime.Remoting;
 
 namespace PrivaTra
 {

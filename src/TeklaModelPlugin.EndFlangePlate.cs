@@ -1,9 +1,5 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
-using System.Windows.Forms;
-using Tekla.Structures;
 using Tekla.Structures.Model;
 using Tekla.Structures.Plugins;
 using Tekla.Structures.Geometry3d;

@@ -4,19 +4,9 @@ namespace PrivaTra
     using System.Collections;
     using System.Collections.Generic;
 	using System.Linq;
-	using System.Windows.Forms;
-	using Tekla.Structures;
-	using Tekla.Structures.Dialog;
-	using Tekla.Structures.Dialog.UIControls;
 	using Tekla.Structures.Model;
-	using Tekla.Structures.Model.UI;
     using Tekla.Structures.Geometry3d;
     using Tekla.Structures.Plugins;
-    using tsm = Tekla.Structures.Model;
-    using TSD = Tekla.Structures.Datatype;
-    using Tekla.Structures.Filtering;
-    using Tekla.Structures.Filtering.Categories;
-    using Tekla.Structures.Catalogs;
     using Compare = cs_net_lib.Compare;
 
 

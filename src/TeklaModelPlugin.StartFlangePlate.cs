@@ -1,17 +1,10 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
-using System.Windows.Forms;
-using Tekla.Structures;
 using Tekla.Structures.Model;
 using Tekla.Structures.Plugins;
 using Tekla.Structures.Geometry3d;
 using Tekla.Structures.Catalogs;
-using Tekla.Structures.Filtering;
-using Tekla.Structures.Filtering.Categories;
 using cs_net_lib;
-using Tekla.Structures.Model.UI;
 
 
 namespace PrivaTra

@@ -1,17 +1,14 @@
 namespace PrivaTra
 {
     using cs_net_lib;
-    using System;
     using System.Collections;
     using System.Collections.Generic;
     using System.Diagnostics;
     using System.IO;
-    using System.Linq;
     using System.Runtime.InteropServices;
     using System.Threading;
     using System.Windows.Forms;
     using Tekla.Structures;
-    using Tekla.Structures.Catalogs;
     using Tekla.Structures.Geometry3d;
     using Tekla.Structures.Model;
     using Tekla.Structures.Model.UI;

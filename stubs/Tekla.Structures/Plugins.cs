@@ -81,27 +81,3 @@ namespace Tekla.Structures.Plugins
         }
     }
 }
-
-namespace Tekla.Structures.Datatype
-{
-    /// <summary>Holds the namespace that the plug-in names in a using directive; nothing in it is called.</summary>
-    internal static class NamespaceHolder
-    {
-    }
-}
-
-namespace Tekla.Structures.Filtering
-{
-    /// <summary>Holds the namespace that the plug-in names in a using directive; nothing in it is called.</summary>
-    internal static class NamespaceHolder
-    {
-    }
-}
-
-namespace Tekla.Structures.Filtering.Categories
-{
-    /// <summary>Holds the namespace that the plug-in names in a using directive; nothing in it is called.</summary>
-    internal static class NamespaceHolder
-    {
-    }
-}

@@ -319,11 +319,3 @@ namespace cs_net_lib
         }
     }
 }
-
-namespace cs_net_lib.Common
-{
-    /// <summary>Holds the namespace that the plug-in names in a using directive; nothing in it is called.</summary>
-    internal static class NamespaceHolder
-    {
-    }
-}
