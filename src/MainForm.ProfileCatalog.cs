@@ -394,9 +394,7 @@ namespace PrivaTra
                 // catalogs, and is reset at the end.
                 Cursor.Current = Cursors.WaitCursor;
                 var catalogHandler = new CatalogHandler();
-                var libraryProfileItems =
-                    catalogHandler.GetLibraryProfileItems();
-                var c = libraryProfileItems;
+                var c = catalogHandler.GetLibraryProfileItems();
                 // GetSize only presets the capacity. The list still grows for however many items
                 // MoveNext yields.
                 libraryProfiles = new List<LibraryProfileItem>(c.GetSize());

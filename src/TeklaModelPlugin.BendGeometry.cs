@@ -123,14 +123,11 @@ namespace PrivaTra
             setPlane.AddPoints(new Point[] { point });
             setPlane.AddModelObjects(new ModelObject[] { beam, otherPart });
             setPlane.Begin(new CoordinateSystem(PlanePoints[0], new Vector(PlanePoints[1] - PlanePoints[0]), new Vector(PlanePoints[2] - PlanePoints[0])));
-            double distance = 0;
             Vector direction = new Vector(beam.EndPoint - beam.StartPoint);
             Point backPoint = new Point(point - direction);
-            List<Point> result = new List<Point>();
             Intersect.LineSolidIntersect intersect = new Intersect.LineSolidIntersect(ActiveModel);
             var haha = intersect.LineIntersect(Intersect.GetPartFacesPoints(otherPart, Solid.SolidCreationTypeEnum.NORMAL), backPoint, point);
-            double Dis = Geo.GetDistanceBeetveenTwoPoints3D(haha[0], point);
-            distance = Dis;
+            double distance = Geo.GetDistanceBeetveenTwoPoints3D(haha[0], point);
             direction.Normalize(distance);
             Point offsetPoint = new Point();
             if (Compare.LE(point.Y, 0))

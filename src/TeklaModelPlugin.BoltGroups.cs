@@ -378,10 +378,10 @@ namespace PrivaTra {
 		    // and height. Any other value leaves the contour empty.
 		    switch (Inputs.ImgListFlangeHole) {
 			  case 1:
-			    flange_hole_no_trim1.Contour.AddContourPoint(new ContourPoint(pPoint3, (Chamfer) null));
-			    flange_hole_no_trim1.Contour.AddContourPoint(new ContourPoint(pPoint4, (Chamfer) null));
-			    flange_hole_no_trim1.Contour.AddContourPoint(new ContourPoint(pPoint5, (Chamfer) null));
-			    flange_hole_no_trim1.Contour.AddContourPoint(new ContourPoint(pPoint6, (Chamfer) null));
+			    flange_hole_no_trim1.Contour.AddContourPoint(new ContourPoint(pPoint3, null));
+			    flange_hole_no_trim1.Contour.AddContourPoint(new ContourPoint(pPoint4, null));
+			    flange_hole_no_trim1.Contour.AddContourPoint(new ContourPoint(pPoint5, null));
+			    flange_hole_no_trim1.Contour.AddContourPoint(new ContourPoint(pPoint6, null));
 			    break;
 			  case 2:
 			    Chamfer chamfer1 = new Chamfer();
@@ -410,8 +410,8 @@ namespace PrivaTra {
 		    // The cutting plate is only a tool: it is inserted, used to cut the main plate, then
 		    // deleted. The cut has to be inserted before the Delete.
 		    BooleanPart booleanPart = new BooleanPart();
-		    booleanPart.Father = (ModelObject) pMainPlate;
-		    booleanPart.OperativePart = (Part) flange_hole_no_trim1;
+		    booleanPart.Father = pMainPlate;
+		    booleanPart.OperativePart = flange_hole_no_trim1;
 		    booleanPart.Insert();
 			flange_hole_no_trim1.Delete();
 		  };

@@ -52,18 +52,10 @@ namespace PrivaTra
                 point1.Y += Inputs.TxtFlangeHoleHeight/2;
 
                 Point point2 = new Point(tmpPoint);
-                // point2 is the same object as pointTMPY, so setting pointTMPY.Y lowers point2 by
-                // half the hole height; the two names never hold separate points.
-                Point pointTMPY = point2;
-                double point2YTMPY = point2.Y - Inputs.TxtFlangeHoleHeight/2;
-                pointTMPY.Y = point2YTMPY;
+                point2.Y -= Inputs.TxtFlangeHoleHeight/2;
 
                 Point point3 = new Point(pointT2DIST);
-                // point3 is the same object as pointTMPY2, so point3 is raised by half the hole
-                // height here.
-                Point pointTMPY2 = point3;
-                double point3YTMPY2 = point3.Y + Inputs.TxtFlangeHoleHeight/2;
-                pointTMPY2.Y = point3YTMPY2;
+                point3.Y += Inputs.TxtFlangeHoleHeight/2;
 
                 Point point4 = new Point(pointT2DIST);
                 point4.Y -= Inputs.TxtFlangeHoleHeight/2;
@@ -857,7 +849,6 @@ namespace PrivaTra
             List<Point> points = new List<Point>();
 
             List<Point> solidPoints = new List<Point>();
-            List<Point> selectedClosestPoints = new List<Point>();
 
             // The fitted solid's face points are flattened into one list; Distinct removes
             // repeated corner points shared by faces.
@@ -871,9 +862,7 @@ namespace PrivaTra
                 }
             }
 
-            List<Point> distinctList = solidPoints.Distinct().ToList<Point>();
-
-            selectedClosestPoints = distinctList;
+            List<Point> selectedClosestPoints = solidPoints.Distinct().ToList<Point>();
 
             double distance = 0;
             // Distances start at 1000, so face points 1000 or more away are never picked and the

@@ -104,9 +104,9 @@ namespace PrivaTra
             plateThickness = GetProfileDimension(Inputs.TxtProfile);
             LateralOffset = plateThickness / 2.0;
             plateThickness *= 6.0;
-            WorkPlane = new CoordinateSystem(((ModelObject)beamUpFoldPlate).GetCoordinateSystem().Origin,
-                                              ((ModelObject)beamUpFoldPlate).GetCoordinateSystem().AxisX,
-                                              ((ModelObject)beamUpFoldPlate).GetCoordinateSystem().AxisY);
+            WorkPlane = new CoordinateSystem(beamUpFoldPlate.GetCoordinateSystem().Origin,
+                                              beamUpFoldPlate.GetCoordinateSystem().AxisX,
+                                              beamUpFoldPlate.GetCoordinateSystem().AxisY);
             if (masterPart.ID == 0)
             {
                 CreateContourPlatesForBeam(obj1, beamUpFoldPlate, PlateThickness, stP, enP);
@@ -266,8 +266,8 @@ namespace PrivaTra
             });
             // GetSolid must be read after Begin so that MinimumPoint and MaximumPoint are
             // expressed in the beam's own coordinate system.
-            localSetPlane.Begin(((ModelObject)beam).GetCoordinateSystem());
-            Solid solid = ((Part)beam).GetSolid();
+            localSetPlane.Begin(beam.GetCoordinateSystem());
+            Solid solid = beam.GetSolid();
             listLineSegment.Add(new LineSegment(new Point(solid.MinimumPoint.X, solid.MaximumPoint.Y, solid.MinimumPoint.Z), new Point(solid.MaximumPoint.X, solid.MaximumPoint.Y, solid.MinimumPoint.Z)));
             localSetPlane.AddPoints(new Point[2]
             {

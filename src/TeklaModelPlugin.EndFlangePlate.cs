@@ -57,7 +57,7 @@ namespace PrivaTra
             // The start offset adds the bend allowance, the flange gap and half the plate
             // thickness, because the plate is inserted with MIDDLE depth and only half of it lies
             // on the beam side. For example 12 + 5 + 8 / 2 gives Dx = 21.
-            offset1.Dx = (tweakValue2 + (double)Inputs.TxtBeamFlangeGapStart + (double)plateThickness2 / 2);
+            offset1.Dx = (tweakValue2 + Inputs.TxtBeamFlangeGapStart + plateThickness2 / 2);
             beamToChangeWidth.StartPointOffset = offset1;
             beamToChangeWidth.Modify();
         }
@@ -155,8 +155,8 @@ namespace PrivaTra
                 cos = new CoordinateSystem(p2, new Vector(pMid - p2), new Vector(refPointForVectorNormal.X - p2.X, 0, refPointForVectorNormal.Z - p2.Z));
             }
             Point originP = cos.Origin;
-            Point xP = new Point(cos.Origin + (Point)cos.AxisX);
-            Point yP = new Point(cos.Origin + (Point)cos.AxisY);
+            Point xP = new Point(cos.Origin + cos.AxisX);
+            Point yP = new Point(cos.Origin + cos.AxisY);
             PlanePoints.Add(originP);
             PlanePoints.Add(xP);
             PlanePoints.Add(yP);
@@ -290,10 +290,7 @@ namespace PrivaTra
             contourPlate.Contour.AddContourPoint(new ContourPoint(pl1[1], null));
             contourPlate.Contour.AddContourPoint(new ContourPoint(pl1[2], null));
             contourPlate.Contour.AddContourPoint(new ContourPoint(pl1[3], null));
-            Profile profile = contourPlate.Profile;
-            string profileString =
-                "PL" + plateThickness2.ToString().Replace(',', '.');
-            profile.ProfileString = profileString;
+            contourPlate.Profile.ProfileString = "PL" + plateThickness2.ToString().Replace(',', '.');
             contourPlate.Material.MaterialString = Inputs.TxtMaterial;
             contourPlate.Position.Depth = Position.DepthEnum.MIDDLE;
             contourPlate.Class = Inputs.TxtClass;

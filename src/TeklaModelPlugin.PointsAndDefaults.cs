@@ -514,9 +514,8 @@ namespace PrivaTra
         /// </summary>
         void CreateEndContourPlate(ContourPlate cp1, ContourPlate cp2, Beam beam1, Beam beam2, double commonAngle, Point cp1Dims, Point cp2Dims)
         {
-            Point pointTmp = new Point();
-            ContourPlate cp2Tmp = CutBeamEnd(beam1, beam2, commonAngle, out pointTmp);
-            cp2 = cp2Tmp;
+            Point pointTmp;
+            cp2 = CutBeamEnd(beam1, beam2, commonAngle, out pointTmp);
 
             Point eP2 = new Point(cp1Dims);
 
@@ -545,9 +544,8 @@ namespace PrivaTra
 
         void CreateStartContourPlate(ContourPlate cp1, ContourPlate cp2, Beam beam1, Beam beam2, double commonAngle, Point cp1Dims, Point cp2Dims)
         {
-            Point pointTmp = new Point();
-            ContourPlate cp1Tmp = CreateFlangePlate(beam1, beam2, commonAngle, out pointTmp);
-            cp1 = cp1Tmp;
+            Point pointTmp;
+            cp1 = CreateFlangePlate(beam1, beam2, commonAngle, out pointTmp);
 
             Point CP1O = new Point(cp2Dims);
 

@@ -158,8 +158,8 @@ namespace PrivaTra
             }
 
             Point origin = coordinateSystem.Origin;
-            Point axisXPoint = new Point((Point)(coordinateSystem.Origin + (Point)coordinateSystem.AxisX));
-            Point axisYPoint = new Point((Point)(coordinateSystem.Origin + (Point)coordinateSystem.AxisY));
+            Point axisXPoint = new Point(coordinateSystem.Origin + coordinateSystem.AxisX);
+            Point axisYPoint = new Point(coordinateSystem.Origin + coordinateSystem.AxisY);
 
             // Order matters: index 0 is the origin, 1 a point on local X and 2 a point on local Y;
             // other methods rebuild the system from these three.
@@ -300,7 +300,7 @@ namespace PrivaTra
             Vector vector = new Vector(beam.StartPoint - beam.EndPoint);
             // Point one beam length back from the cut point along the beam direction, passed on
             // for the start offset.
-            Point offsetPoint = new Point((Point)(cutPoint - (Point)vector));
+            Point offsetPoint = new Point(cutPoint - vector);
             beam.StartPoint = this.ComputeStartPoint(beam, supportBeam, cutPoint);
 
             beam.Modify();
@@ -327,10 +327,10 @@ namespace PrivaTra
             setPlane.Begin(new CoordinateSystem(this.BasePoints[0],
                 new Vector(this.BasePoints[1] - this.BasePoints[0]), new Vector(this.BasePoints[2] - this.BasePoints[0])));
             ContourPlate contourPlate = new ContourPlate();
-            contourPlate.Contour.AddContourPoint(new ContourPoint(points[0], (Chamfer)null));
-            contourPlate.Contour.AddContourPoint(new ContourPoint(points[1], (Chamfer)null));
-            contourPlate.Contour.AddContourPoint(new ContourPoint(points[2], (Chamfer)null));
-            contourPlate.Contour.AddContourPoint(new ContourPoint(points[3], (Chamfer)null));
+            contourPlate.Contour.AddContourPoint(new ContourPoint(points[0], null));
+            contourPlate.Contour.AddContourPoint(new ContourPoint(points[1], null));
+            contourPlate.Contour.AddContourPoint(new ContourPoint(points[2], null));
+            contourPlate.Contour.AddContourPoint(new ContourPoint(points[3], null));
 
             // The thickness is written with a dot decimal separator regardless of culture, as
             // profile strings need.
@@ -456,7 +456,7 @@ namespace PrivaTra
 
             List<Point> list = new List<Point>();
             Vector vector = new Vector(beam.StartPoint - beam.EndPoint);
-            Point point = new Point((Point)(cutPoint + (Point)vector));
+            Point point = new Point(cutPoint + vector);
             Intersect.LineSolidIntersect lineSolidIntersect = new Intersect.LineSolidIntersect(ActiveModel);
             List<Point> points = lineSolidIntersect.LineIntersect(
                 Intersect.GetPartFacesPoints(supportBeam, Solid.SolidCreationTypeEnum.FITTED), cutPoint, point);
@@ -479,7 +479,7 @@ namespace PrivaTra
                 point3 = new Point(points[1]);
             }
 
-            Line line = new Line(point3, new Point((Point)(point3 - (Point)vector)));
+            Line line = new Line(point3, new Point(point3 - vector));
 
             point3.Y = point3.Y + (plateThickness2 / 2);
             // Line along local X through the shifted point; its intersection with the

@@ -149,10 +149,10 @@ namespace PrivaTra {
       // points.
       ShiftPointsLaterally(ref inputPoint, ref secondInput,lateralSide);
       Tekla.Structures.Model.ComponentInput input = new Tekla.Structures.Model.ComponentInput(); // tạo input 
-      bool firstAdded = input.AddOneInputPosition(inputPoint);
+      input.AddOneInputPosition(inputPoint);
       // A second input position is added only when the orientation option (positions[3]) is
       // positive.
-      if (positions[3] > 0) { bool secondAdded = input.AddOneInputPosition(secondInput); }
+      if (positions[3] > 0) { input.AddOneInputPosition(secondInput); }
       // The Number is set to -1 so the component is looked up by Name.
       component.Name = componentName; component.Number = -1; component.SetComponentInput( input);
       // A value of 0 loads every attribute from the named file. Otherwise the form values are
@@ -176,7 +176,7 @@ namespace PrivaTra {
       }
     }
     private void CreateBooleanCut(Tekla.Structures.Model.Component component) {
-      bool selected= component.Select();
+      component.Select();
       Tekla.Structures.Model.ModelObjectEnumerator children = component.GetChildren();
       List<Tekla.Structures.Model.Part> parts = new List<Tekla.Structures.Model.Part>();
       // Parts are gathered into a list first, so deleting them does not happen while the child
@@ -288,7 +288,7 @@ namespace PrivaTra {
     private void ComputeClippingPlanes(int orientation, double degrees, ref bool clipPlaneSet, ref bool arcPlaneSet, Tekla.Structures.Geometry3d.Point start, Tekla.Structures.Geometry3d.Point end, ref cs_net_lib.SetPlane clipPlane, ref cs_net_lib.SetPlane arcPlane, ref List<Tekla.Structures.Geometry3d.Point> arcPoints, bool depthPlaneSet) {
       if (orientation != 0) { // clip begin
         clipPlaneSet = true;
-        Tekla.Structures.Geometry3d.Vector direction = new Tekla.Structures.Geometry3d.Vector(end - start); double length = direction.Normalize(); // normalize direction
+        Tekla.Structures.Geometry3d.Vector direction = new Tekla.Structures.Geometry3d.Vector(end - start); direction.Normalize(); // normalize direction
         clipPlane = new cs_net_lib.SetPlane(Model);
         clipPlane.AddPoints(  new Tekla.Structures.Geometry3d.Point[] { start, end  });
         clipPlane.AddModelObjects(new Tekla.Structures.Model.ModelObject[] {bentPlate});
@@ -356,7 +356,7 @@ namespace PrivaTra {
         // Mode 2 rebuilds both points from origin while keeping the start-to-end vector, so the
         // segment length is unchanged. CbAtDepth 2 raises both points by half the thickness and 1
         // lowers them (thickness 10 gives ±5). Any other value leaves Z at origin's level.
-        newFirst = new Tekla.Structures.Geometry3d.Point(origin); newSecond = new Tekla.Structures.Geometry3d.Point(origin);newSecond = newSecond+ (Tekla.Structures.Geometry3d.Point)direction;
+        newFirst = new Tekla.Structures.Geometry3d.Point(origin); newSecond = new Tekla.Structures.Geometry3d.Point(origin);newSecond = newSecond+ direction;
         if (Inputs.CbAtDepth == 2) {  newFirst.Z = newFirst.Z+ (thickness / 2);  newSecond.Z = newSecond.Z+ (thickness / 2); }
         else if (Inputs.CbAtDepth == 1) { newFirst.Z = newFirst.Z- (thickness / 2); newSecond.Z = newSecond.Z- (thickness / 2); }
       }

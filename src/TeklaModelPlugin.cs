@@ -382,11 +382,9 @@ namespace PrivaTra
                 cutterPlate.Contour.AddContourPoint(new ContourPoint(p3, null));
                 cutterPlate.Contour.AddContourPoint(new ContourPoint(PointsOfContact2[0], null));
                 cutterPlate.Contour.AddContourPoint(new ContourPoint(PointsOfContact[0], null));
-                Profile cutterProfile = cutterPlate.Profile;
                 // The thickness is rounded to a whole number. For example, 7.6 gives "PL8". The
                 // Replace call only matters if the format ever produces a '.'.
-                string pString = "PL" + threshold.ToString("F0").Replace(".", "_");
-                cutterProfile.ProfileString = pString;
+                cutterPlate.Profile.ProfileString = "PL" + threshold.ToString("F0").Replace(".", "_");
                 cutterPlate.Class = "3";
                 cutterPlate.Insert();
                 BooleanPart boolFeet = new BooleanPart();
@@ -417,9 +415,7 @@ namespace PrivaTra
             BendHelperPlate4.Contour.AddContourPoint(new ContourPoint(EndCornerPoints[1], null));
             BendHelperPlate4.Contour.AddContourPoint(new ContourPoint(EndCornerPoints[2], null));
             BendHelperPlate4.Contour.AddContourPoint(new ContourPoint(EndCornerPoints[3], null));
-            Profile BendHelperProfile4 = BendHelperPlate4.Profile;
-            string Profile2 = "PL" + plateThickness.ToString();
-            BendHelperProfile4.ProfileString = Profile2;
+            BendHelperPlate4.Profile.ProfileString = "PL" + plateThickness.ToString();
             BendHelperPlate4.Class = "3";
             BendHelperPlate4.Insert();
             ContourPlate BendHelperPlate3 = new ContourPlate();
@@ -461,9 +457,7 @@ namespace PrivaTra
             MaxSectionFirst.Contour.AddContourPoint(new ContourPoint(ExtraPoints[1], null));
             MaxSectionFirst.Contour.AddContourPoint(new ContourPoint(ExtraPoints[2], null));
             MaxSectionFirst.Contour.AddContourPoint(new ContourPoint(ExtraPoints[3], null));
-            Tekla.Structures.Model.Profile BendHelperProfile = MaxSectionFirst.Profile;
-            string Profile = "PL" + plateThickness.ToString();
-            BendHelperProfile.ProfileString = Profile;
+            MaxSectionFirst.Profile.ProfileString = "PL" + plateThickness.ToString();
             MaxSectionFirst.Class = "3";
             MaxSectionFirst.Insert();
             ContourPlate MaxSectionSecond = new ContourPlate();
