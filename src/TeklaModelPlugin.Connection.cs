@@ -297,34 +297,34 @@ namespace PrivaTra
             return listLineSegment;
         }
         /// <summary>
-        /// Builds a temporary beam sized by dblArr2 (length, then two profile dimensions) and runs
-        /// along local X from the offset start point. It is subtracted from bentPlate and then
-        /// deleted. Only the boolean cut remains in the model.
+        /// Builds a temporary beam sized by dimensions (length, then two profile dimensions) and
+        /// runs along local X from the offset start point. It is subtracted from bentPlate and
+        /// then deleted. Only the boolean cut remains in the model.
         /// </summary>
-        private void CreateCutBeam(Point Sp, Point Ep, Point refPoint, int[] intArr, double[] dblArr, double[] dblArr2, int depthSide, int lateralSide)
+        private void CreateCutBeam(Point Sp, Point Ep, Point refPoint, int[] positions, double[] offsets, double[] dimensions, int depthSide, int lateralSide)
         {
             Point PP1 = new Point(Sp);
             Point PP2 = new Point(Ep);
             // The copies keep OffsetPointZ from moving the caller's Sp and Ep.
             OffsetPointZ(ref PP1, ref PP2, refPoint, depthSide, lateralSide);
 
-            Beam modelInstance = new Beam();
-            modelInstance.Name = TextLookup.brc(110470);
-            modelInstance.Profile.ProfileString = dblArr2[1].ToString() + TextLookup.brc(13348) + dblArr2[2].ToString();
-            modelInstance.Class = TextLookup.brc(92907);
-            modelInstance.StartPoint = PP1;
-            modelInstance.EndPoint = new Point(PP1.X + dblArr2[0], PP1.Y, PP1.Z);
-            modelInstance.Position.Plane = ToPlaneEnum(intArr[0]);
-            modelInstance.Position.Depth = ToDepthEnum(intArr[1]);
-            modelInstance.Position.PlaneOffset = dblArr[0];
-            modelInstance.Position.DepthOffset = dblArr[1];
+            Beam cutBeam = new Beam();
+            cutBeam.Name = TextLookup.brc(110470);
+            cutBeam.Profile.ProfileString = dimensions[1].ToString() + TextLookup.brc(13348) + dimensions[2].ToString();
+            cutBeam.Class = TextLookup.brc(92907);
+            cutBeam.StartPoint = PP1;
+            cutBeam.EndPoint = new Point(PP1.X + dimensions[0], PP1.Y, PP1.Z);
+            cutBeam.Position.Plane = ToPlaneEnum(positions[0]);
+            cutBeam.Position.Depth = ToDepthEnum(positions[1]);
+            cutBeam.Position.PlaneOffset = offsets[0];
+            cutBeam.Position.DepthOffset = offsets[1];
 
-            modelInstance.Insert();
-            BooleanPart booleanPart = new BooleanPart() { Father = bentPlate, OperativePart = modelInstance };
+            cutBeam.Insert();
+            BooleanPart booleanPart = new BooleanPart() { Father = bentPlate, OperativePart = cutBeam };
             booleanPart.Insert();
             // Deleting the operative part after BooleanPart.Insert keeps the cut but removes the
             // helper solid.
-            modelInstance.Delete();
+            cutBeam.Delete();
         }
         /// <summary>
         /// divisionValue 1 moves Sp up and 0 moves it down. If Sp is level with endP, it moves by
@@ -356,7 +356,7 @@ namespace PrivaTra
             // it.
             if (Inputs.ImgLCutEnd != 0 && Inputs.ImgLCutEnd != 2 &&
                 !cs_net_lib.Compare.ZR(Inputs.TxtCutLengthET) && !cs_net_lib.Compare.ZR(Inputs.TxtCutHeightET) && !cs_net_lib.Compare.ZR(Inputs.TxtCutWidthET))
-                CreatePlatesSetA(stP, enP, Sp, Ep, beam, mainBeamLCL, BP_A,
+                CreateEndTopCuts(stP, enP, Sp, Ep, beam, mainBeamLCL, BP_A,
                     new int[2] { Inputs.CbCutOnPlanePosET, Inputs.CbCutAtDepthPosET },
                     new double[2] { Inputs.TxtCutOPOffET, Inputs.TxtCutADPOffET },
                     new double[3] { Inputs.TxtCutLengthET, Inputs.TxtCutHeightET, Inputs.TxtCutWidthET },
@@ -370,7 +370,7 @@ namespace PrivaTra
                 cs_net_lib.Compare.ZR(Inputs.TxtCutLengthEB) || cs_net_lib.Compare.ZR(Inputs.TxtCutHeightEB) || cs_net_lib.Compare.ZR(Inputs.TxtCutWidthEB))
                 return;
 
-            ApplyCutsByType(stP, enP, Sp, Ep, beam, mainBeamLCL, BP_A,
+            CreateEndBottomCuts(stP, enP, Sp, Ep, beam, mainBeamLCL, BP_A,
                 new int[2] { Inputs.CbCutOnPlanePosEB, Inputs.CbCutAtDepthPosEB },
                 new double[2] { Inputs.TxtCutOPOffEB, Inputs.TxtCutADPOffEB },
                 new double[3] { Inputs.TxtCutLengthEB, Inputs.TxtCutHeightEB, Inputs.TxtCutWidthEB },
@@ -380,7 +380,7 @@ namespace PrivaTra
         {
             if (Inputs.ImgLCutStart != 0 && Inputs.ImgLCutStart != 2 &&
                 !cs_net_lib.Compare.ZR(Inputs.TxtCutLengthST) && !cs_net_lib.Compare.ZR(Inputs.TxtCutHeightST) && !cs_net_lib.Compare.ZR(Inputs.TxtCutWidthST))
-                CreatePlatesSetC(stP, enP, Sp, Ep, beam, mainBeamLCL, BP_A,
+                CreateStartTopCuts(stP, enP, Sp, Ep, beam, mainBeamLCL, BP_A,
                     new int[2] { Inputs.CbCutOnPlanePosST, Inputs.CbCutAtDepthPosST },
                     new double[2] { Inputs.TxtCutOPOffST, Inputs.TxtCutADPOffST },
                     new double[3] { Inputs.TxtCutLengthST, Inputs.TxtCutHeightST, Inputs.TxtCutWidthST },
@@ -392,7 +392,7 @@ namespace PrivaTra
                 cs_net_lib.Compare.ZR(Inputs.TxtCutLengthSB) || cs_net_lib.Compare.ZR(Inputs.TxtCutHeightSB) || cs_net_lib.Compare.ZR(Inputs.TxtCutWidthSB))
                 return;
 
-            CreatePlatesSetB(stP, enP, Sp, Ep, beam, mainBeamLCL, BP_A,
+            CreateStartBottomCuts(stP, enP, Sp, Ep, beam, mainBeamLCL, BP_A,
                 new int[2] { Inputs.CbCutOnPlanePosSB, Inputs.CbCutAtDepthPosSB },
                 new double[2] { Inputs.TxtCutOPOffSB, Inputs.TxtCutADPOffSB },
                 new double[3] { Inputs.TxtCutLengthSB, Inputs.TxtCutHeightSB, Inputs.TxtCutWidthSB },
@@ -400,44 +400,44 @@ namespace PrivaTra
         }
         /// <summary>
         /// Cuts are placed in a temporary plane whose X runs from newEnP to newStP and whose Z is
-        /// kept vertical. otherArray[0] is the cut type and otherArray[1] is the origin option.
+        /// kept vertical. options[0] is the cut type and options[1] is the origin option.
         /// Type 2 and type 3 make the same pair of cuts. Unlisted types make none.
         /// </summary>
-        private void ApplyCutsByType(Point startPointComponent, Point endPointComponent, Point StatPointComponent,
-            Point EndPointComponent, Beam mainBeam, ArrayList mainBeamLCL, Point BP_A, int[] intArr, double[] dblArr, double[] dblArr2, int[] otherArray)
+        private void CreateEndBottomCuts(Point startPoint, Point endPoint, Point startReference,
+            Point endReference, Beam beam, ArrayList inputPoints, Point origin, int[] positions, double[] offsets, double[] dimensions, int[] options)
         {
             int upper = 1;
             int lower = 0;
-            int num0 = 0;
-            int num = 1;
-            int num2 = 2;
-            Point newEnP = new Point(endPointComponent);
-            Point newStP = new Point(startPointComponent);
+            int noPosition = 0;
+            int firstPosition = 1;
+            int secondPosition = 2;
+            Point newEnP = new Point(endPoint);
+            Point newStP = new Point(startPoint);
 
             // An origin option of 0 uses the points as given, and other values shift them first.
-            if (otherArray[1] != 0)
-                OffsetConnectionPoints(ref newEnP, ref newStP, EndPointComponent, StatPointComponent, PlateThickness, otherArray[1], mainBeam, BP_A);
+            if (options[1] != 0)
+                OffsetConnectionPoints(ref newEnP, ref newStP, endReference, startReference, PlateThickness, options[1], beam, origin);
 
             SetPlane localSetPlane = new SetPlane(Model);
             localSetPlane.AddPoints(new Point[2] { newEnP, newStP });
             localSetPlane.BeginZ(newEnP, newStP, new Point(newEnP.X, newEnP.Y, newEnP.Z + 100.0));
 
-            switch (otherArray[0])
+            switch (options[0])
             {
                 case 2:
-                    CreateCutBeam(newEnP, newStP, (Point)mainBeamLCL[0], intArr, dblArr, dblArr2, upper, num);
-                    CreateCutBeam(newEnP, newStP, (Point)mainBeamLCL[0], intArr, dblArr, dblArr2, lower, num);
+                    CreateCutBeam(newEnP, newStP, (Point)inputPoints[0], positions, offsets, dimensions, upper, firstPosition);
+                    CreateCutBeam(newEnP, newStP, (Point)inputPoints[0], positions, offsets, dimensions, lower, firstPosition);
                     break;
                 case 3:
-                    CreateCutBeam(newEnP, newStP, (Point)mainBeamLCL[0], intArr, dblArr, dblArr2, upper, num);
-                    CreateCutBeam(newEnP, newStP, (Point)mainBeamLCL[0], intArr, dblArr, dblArr2, lower, num);
+                    CreateCutBeam(newEnP, newStP, (Point)inputPoints[0], positions, offsets, dimensions, upper, firstPosition);
+                    CreateCutBeam(newEnP, newStP, (Point)inputPoints[0], positions, offsets, dimensions, lower, firstPosition);
                     break;
                 case 5:
-                    CreateCutBeam(newEnP, newStP, (Point)mainBeamLCL[0], intArr, dblArr, dblArr2, lower, num0);
+                    CreateCutBeam(newEnP, newStP, (Point)inputPoints[0], positions, offsets, dimensions, lower, noPosition);
                     break;
                 case 6:
-                    CreateCutBeam(newEnP, newStP, (Point)mainBeamLCL[0], intArr, dblArr, dblArr2, lower, num2);
-                    CreateCutBeam(newEnP, newStP, (Point)mainBeamLCL[0], intArr, dblArr, dblArr2, lower, num);
+                    CreateCutBeam(newEnP, newStP, (Point)inputPoints[0], positions, offsets, dimensions, lower, secondPosition);
+                    CreateCutBeam(newEnP, newStP, (Point)inputPoints[0], positions, offsets, dimensions, lower, firstPosition);
                     break;
             }
             localSetPlane.End();

@@ -4,11 +4,11 @@ using System.Collections.Generic;
 namespace PrivaTra {
   public partial class TeklaModelPlugin : Tekla.Structures.Plugins.PluginBase {
 
-    private void CreatePlatesSetA(Tekla.Structures.Geometry3d.Point startPoint, Tekla.Structures.Geometry3d.Point endPoint, Tekla.Structures.Geometry3d.Point startReference, Tekla.Structures.Geometry3d.Point endReference, Tekla.Structures.Model.Beam beam, System.Collections.ArrayList inputPoints, Tekla.Structures.Geometry3d.Point origin,int[] positions , double[] offsets, double[] rotations, int[] options) {
+    private void CreateEndTopCuts(Tekla.Structures.Geometry3d.Point startPoint, Tekla.Structures.Geometry3d.Point endPoint, Tekla.Structures.Geometry3d.Point startReference, Tekla.Structures.Geometry3d.Point endReference, Tekla.Structures.Model.Beam beam, System.Collections.ArrayList inputPoints, Tekla.Structures.Geometry3d.Point origin,int[] positions , double[] offsets, double[] dimensions, int[] options) {
       int firstSide = 1, secondSide = 0, noPosition = 0;
       int firstPosition = 1; int secondPosition = 2;
-      // Set A runs from endPoint to startPoint, the reverse of sets B and C. The reference points
-      // are passed in the same reversed order below.
+      // The end top cuts run from endPoint to startPoint, the reverse of the start cuts. The
+      // reference points are passed in the same reversed order below.
       Tekla.Structures.Geometry3d.Point first = new Tekla.Structures.Geometry3d.Point(endPoint);Tekla.Structures.Geometry3d.Point second = new Tekla.Structures.Geometry3d.Point(startPoint);
       if(options[1] != 0) { OffsetConnectionPoints(ref first, ref second, endReference, startReference, PlateThickness, options[1], beam, origin);}
       // The third point lies 100 above first, so the plane's Z direction comes from the vertical
@@ -20,37 +20,38 @@ namespace PrivaTra {
       // and ended.
       switch (options[0]) {
         case 1:
-          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, rotations, firstSide, secondPosition);
-          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, rotations, secondSide, secondPosition);
+          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, dimensions, firstSide, secondPosition);
+          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, dimensions, secondSide, secondPosition);
           break;
         case 3:
-          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, rotations, firstSide, secondPosition);
-          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, rotations, secondSide, secondPosition);
+          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, dimensions, firstSide, secondPosition);
+          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, dimensions, secondSide, secondPosition);
           break;
         case 4:
-          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, rotations, firstSide, noPosition);
-          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, rotations, secondSide, noPosition);
+          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, dimensions, firstSide, noPosition);
+          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, dimensions, secondSide, noPosition);
           break;
         case 5:
-          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, rotations, firstSide, noPosition);
+          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, dimensions, firstSide, noPosition);
           break;
-        // In case 6 set A uses only the first side, while set B handles the second side.
+        // In case 6 the end top cuts use only the first side, while the start bottom cuts handle
+        // the second side.
         case 6:
-          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, rotations, firstSide, secondPosition);
-          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, rotations, firstSide, firstPosition);
+          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, dimensions, firstSide, secondPosition);
+          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, dimensions, firstSide, firstPosition);
           break;
         case 7:
-          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, rotations, firstSide, secondPosition);
-          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, rotations, firstSide, firstPosition);
-          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, rotations, secondSide, secondPosition);
-          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, rotations, secondSide, firstPosition);
+          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, dimensions, firstSide, secondPosition);
+          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, dimensions, firstSide, firstPosition);
+          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, dimensions, secondSide, secondPosition);
+          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, dimensions, secondSide, firstPosition);
           break;
         default:
           break;
       }
       plane.End();
     }
-    private void CreatePlatesSetB(Tekla.Structures.Geometry3d.Point startPoint, Tekla.Structures.Geometry3d.Point endPoint, Tekla.Structures.Geometry3d.Point startReference, Tekla.Structures.Geometry3d.Point endReference, Tekla.Structures.Model.Beam beam, System.Collections.ArrayList inputPoints, Tekla.Structures.Geometry3d.Point origin,int[] positions , double[] offsets, double[] rotations, int[] options) {
+    private void CreateStartBottomCuts(Tekla.Structures.Geometry3d.Point startPoint, Tekla.Structures.Geometry3d.Point endPoint, Tekla.Structures.Geometry3d.Point startReference, Tekla.Structures.Geometry3d.Point endReference, Tekla.Structures.Model.Beam beam, System.Collections.ArrayList inputPoints, Tekla.Structures.Geometry3d.Point origin,int[] positions , double[] offsets, double[] dimensions, int[] options) {
       int firstSide = 1, secondSide = 0, noPosition = 0;
       int firstPosition = 1; int secondPosition = 2;
       Tekla.Structures.Geometry3d.Point first = new Tekla.Structures.Geometry3d.Point(startPoint);Tekla.Structures.Geometry3d.Point second = new Tekla.Structures.Geometry3d.Point(endPoint);
@@ -58,28 +59,28 @@ namespace PrivaTra {
       cs_net_lib.SetPlane plane = new cs_net_lib.SetPlane(Model); plane.AddPoints(new Tekla.Structures.Geometry3d.Point[]{first,second}); plane.BeginZ(first, second, new Tekla.Structures.Geometry3d.Point(first.X, first.Y, first.Z + 100));
 
       switch (options[0]) {
-        // Set B reacts to case 2, which sets A and C ignore. It has no case 4 or 7.
+        // The start bottom cuts react to case 2, which the top cuts ignore. They have no case 4 or 7.
         case 2:
-          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, rotations, firstSide, secondPosition);
-          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, rotations, secondSide, secondPosition);
+          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, dimensions, firstSide, secondPosition);
+          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, dimensions, secondSide, secondPosition);
           break;
         case 3:
-          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, rotations, firstSide, secondPosition);
-          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, rotations, secondSide, secondPosition);
+          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, dimensions, firstSide, secondPosition);
+          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, dimensions, secondSide, secondPosition);
           break;
         case 5:
-          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, rotations, secondSide, noPosition);
+          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, dimensions, secondSide, noPosition);
           break;
         case 6:
-          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, rotations, secondSide, firstPosition);
-          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, rotations, secondSide, secondPosition);
+          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, dimensions, secondSide, firstPosition);
+          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, dimensions, secondSide, secondPosition);
           break;
         default:
           break;
       }
       plane.End();
     }
-    private void CreatePlatesSetC(Tekla.Structures.Geometry3d.Point startPoint, Tekla.Structures.Geometry3d.Point endPoint, Tekla.Structures.Geometry3d.Point startReference, Tekla.Structures.Geometry3d.Point endReference, Tekla.Structures.Model.Beam beam, System.Collections.ArrayList inputPoints, Tekla.Structures.Geometry3d.Point origin,int[] positions , double[] offsets, double[] rotations, int[] options) {
+    private void CreateStartTopCuts(Tekla.Structures.Geometry3d.Point startPoint, Tekla.Structures.Geometry3d.Point endPoint, Tekla.Structures.Geometry3d.Point startReference, Tekla.Structures.Geometry3d.Point endReference, Tekla.Structures.Model.Beam beam, System.Collections.ArrayList inputPoints, Tekla.Structures.Geometry3d.Point origin,int[] positions , double[] offsets, double[] dimensions, int[] options) {
       int firstSide = 1, secondSide = 0, noPosition = 0;
       int firstPosition = 1; int secondPosition = 2;
       Tekla.Structures.Geometry3d.Point first = new Tekla.Structures.Geometry3d.Point(startPoint);Tekla.Structures.Geometry3d.Point second = new Tekla.Structures.Geometry3d.Point(endPoint);
@@ -88,29 +89,29 @@ namespace PrivaTra {
 
       switch (options[0]) {
         case 1:
-          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, rotations, firstSide, firstPosition);
-          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, rotations, secondSide, firstPosition);
+          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, dimensions, firstSide, firstPosition);
+          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, dimensions, secondSide, firstPosition);
           break;
         case 3:
-          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, rotations, firstSide, firstPosition);
-          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, rotations, secondSide, firstPosition);
+          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, dimensions, firstSide, firstPosition);
+          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, dimensions, secondSide, firstPosition);
           break;
         case 4:
-          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, rotations, firstSide, noPosition);
-          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, rotations, secondSide, noPosition);
+          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, dimensions, firstSide, noPosition);
+          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, dimensions, secondSide, noPosition);
           break;
         case 5:
-          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, rotations, firstSide, noPosition);
+          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, dimensions, firstSide, noPosition);
           break;
         case 6:
-          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, rotations, firstSide, firstPosition);
-          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, rotations, firstSide, secondPosition);
+          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, dimensions, firstSide, firstPosition);
+          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, dimensions, firstSide, secondPosition);
           break;
         case 7:
-          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, rotations, firstSide, firstPosition);
-          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, rotations, firstSide, secondPosition);
-          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, rotations, secondSide, firstPosition);
-          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, rotations, secondSide, secondPosition);
+          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, dimensions, firstSide, firstPosition);
+          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, dimensions, firstSide, secondPosition);
+          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, dimensions, secondSide, firstPosition);
+          CreateCutBeam(first,second, (Tekla.Structures.Geometry3d.Point)inputPoints[0], positions, offsets, dimensions, secondSide, secondPosition);
           break;
         default:
           break;
