@@ -88,122 +88,122 @@ namespace PrivaTra {
             return another_points;
         }
 
-        private void ApplyConnectionCaseOne(Point pPoint1, Point pPoint2, Point pPoint3, Point pPoint4, Beam pBeam, ArrayList points, Point mainPoint, int[] posBend, double[] distances, string[] strings, int[] holes) {
-            // Cases one and two pass the second point first and the third/fourth pair reversed,
-            // while cases three and four keep the given order; this swap sets which side the plate
-            // is built on.
-            Point pP1 = new Point(pPoint2);
-            Point pP2 = new Point(pPoint1);
-            // A zero in holes[1] skips the offset, and the component is then placed at the raw
+        private void ApplyEndBottomConnection(Point startPoint, Point endPoint, Point startReference, Point endReference, Beam beam, ArrayList inputPoints, Point origin, int[] positions, double[] offsets, string[] names, int[] options) {
+            // The end connections pass the second point first and the reference pair reversed,
+            // while the start connections keep the given order; this swap sets which side the
+            // plate is built on.
+            Point first = new Point(endPoint);
+            Point second = new Point(startPoint);
+            // A zero in options[1] skips the offset, and the component is then placed at the raw
             // input points.
-            if (holes[1] != 0) {
-              OffsetConnectionPoints(ref pP1, ref pP2, pPoint4, pPoint3, PlateThickness, holes[1], pBeam, mainPoint);
+            if (options[1] != 0) {
+              OffsetConnectionPoints(ref first, ref second, endReference, startReference, PlateThickness, options[1], beam, origin);
             };
 
-            // holes[0] selects the layout; values with no case here insert nothing. The last two
+            // options[0] selects the layout; values with no case here insert nothing. The last two
             // arguments of each insert call differ per case, and the order of the calls sets which
             // component is inserted first.
-            switch(holes[0]) {
+            switch(options[0]) {
               case 2:
               case 3:
-                InsertComponentAtPoint(pP1, pP2, points, posBend, distances, strings, holes, 1, 1);
-                InsertComponentAtPoint(pP1, pP2, points, posBend, distances, strings, holes, 0, 2);
+                InsertComponentAtPoint(first, second, inputPoints, positions, offsets, names, options, 1, 1);
+                InsertComponentAtPoint(first, second, inputPoints, positions, offsets, names, options, 0, 2);
                 return;
               case 5:
-                InsertComponentAtPoint(pP1, pP2, points, posBend, distances, strings, holes, 0, 0);
+                InsertComponentAtPoint(first, second, inputPoints, positions, offsets, names, options, 0, 0);
                 return;
               case 6:
-                InsertComponentAtPoint(pP1, pP2, points, posBend, distances, strings, holes, 0, 1);
-                InsertComponentAtPoint(pP1, pP2, points, posBend, distances, strings, holes, 0, 2);
+                InsertComponentAtPoint(first, second, inputPoints, positions, offsets, names, options, 0, 1);
+                InsertComponentAtPoint(first, second, inputPoints, positions, offsets, names, options, 0, 2);
                 return;
             };
         }
 
-        private void ApplyConnectionCaseTwo(Point pPoint1, Point pPoint2, Point pPoint3, Point pPoint4, Beam pBeam, ArrayList points, Point mainPoint, int[] posBend, double[] distances, string[] strings, int[] holes) {
-            Point pP1 = new Point(pPoint2);
-            Point pP2 = new Point(pPoint1);
-            if (holes[1] != 0) {
-              OffsetConnectionPoints(ref pP1, ref pP2, pPoint4, pPoint3, PlateThickness, holes[1], pBeam, mainPoint);
+        private void ApplyEndTopConnection(Point startPoint, Point endPoint, Point startReference, Point endReference, Beam beam, ArrayList inputPoints, Point origin, int[] positions, double[] offsets, string[] names, int[] options) {
+            Point first = new Point(endPoint);
+            Point second = new Point(startPoint);
+            if (options[1] != 0) {
+              OffsetConnectionPoints(ref first, ref second, endReference, startReference, PlateThickness, options[1], beam, origin);
             };
 
-            switch(holes[0]) {
+            switch(options[0]) {
               case 1:
               case 3:
-                InsertComponentAtPoint(pP1, pP2, points, posBend, distances, strings, holes, 1, 2);
-                InsertComponentAtPoint(pP1, pP2, points, posBend, distances, strings, holes, 0, 1);
+                InsertComponentAtPoint(first, second, inputPoints, positions, offsets, names, options, 1, 2);
+                InsertComponentAtPoint(first, second, inputPoints, positions, offsets, names, options, 0, 1);
                 return;
               case 4:
-                InsertComponentAtPoint(pP1, pP2, points, posBend, distances, strings, holes, 1, 0);
-                InsertComponentAtPoint(pP1, pP2, points, posBend, distances, strings, holes, 0, 0);
+                InsertComponentAtPoint(first, second, inputPoints, positions, offsets, names, options, 1, 0);
+                InsertComponentAtPoint(first, second, inputPoints, positions, offsets, names, options, 0, 0);
                 return;
               case 5:
-                InsertComponentAtPoint(pP1, pP2, points, posBend, distances, strings, holes, 1, 0);
+                InsertComponentAtPoint(first, second, inputPoints, positions, offsets, names, options, 1, 0);
                 return;
               case 6:
-                InsertComponentAtPoint(pP1, pP2, points, posBend, distances, strings, holes, 1, 2);
-                InsertComponentAtPoint(pP1, pP2, points, posBend, distances, strings, holes, 1, 1);
+                InsertComponentAtPoint(first, second, inputPoints, positions, offsets, names, options, 1, 2);
+                InsertComponentAtPoint(first, second, inputPoints, positions, offsets, names, options, 1, 1);
                 return;
               case 7:
-                InsertComponentAtPoint(pP1, pP2, points, posBend, distances, strings, holes, 1, 2);
-                InsertComponentAtPoint(pP1, pP2, points, posBend, distances, strings, holes, 1, 1);
-                InsertComponentAtPoint(pP1, pP2, points, posBend, distances, strings, holes, 0, 1);
-                InsertComponentAtPoint(pP1, pP2, points, posBend, distances, strings, holes, 0, 2);
+                InsertComponentAtPoint(first, second, inputPoints, positions, offsets, names, options, 1, 2);
+                InsertComponentAtPoint(first, second, inputPoints, positions, offsets, names, options, 1, 1);
+                InsertComponentAtPoint(first, second, inputPoints, positions, offsets, names, options, 0, 1);
+                InsertComponentAtPoint(first, second, inputPoints, positions, offsets, names, options, 0, 2);
                 return;
             };
         }
 
-        private void ApplyConnectionCaseThree(Point pPoint1, Point pPoint2, Point pPoint3, Point pPoint4, Beam pBeam, ArrayList points, Point mainPoint, int[] posBend, double[] distances, string[] strings, int[] holes) {
-            Point pP1 = new Point(pPoint1);
-            Point pP2 = new Point(pPoint2);
-            if (holes[1] != 0) {
-              OffsetConnectionPoints(ref pP1, ref pP2, pPoint3, pPoint4, PlateThickness, holes[1], pBeam, mainPoint);
+        private void ApplyStartBottomConnection(Point startPoint, Point endPoint, Point startReference, Point endReference, Beam beam, ArrayList inputPoints, Point origin, int[] positions, double[] offsets, string[] names, int[] options) {
+            Point first = new Point(startPoint);
+            Point second = new Point(endPoint);
+            if (options[1] != 0) {
+              OffsetConnectionPoints(ref first, ref second, startReference, endReference, PlateThickness, options[1], beam, origin);
             };
 
-            switch(holes[0]) {
+            switch(options[0]) {
               case 2:
               case 3:
-                InsertComponentAtPoint(pP1, pP2, points, posBend, distances, strings, holes, 1, 2);
-                InsertComponentAtPoint(pP1, pP2, points, posBend, distances, strings, holes, 0, 1);
+                InsertComponentAtPoint(first, second, inputPoints, positions, offsets, names, options, 1, 2);
+                InsertComponentAtPoint(first, second, inputPoints, positions, offsets, names, options, 0, 1);
                 return;
               case 5:
-                InsertComponentAtPoint(pP1, pP2, points, posBend, distances, strings, holes, 0, 0);
+                InsertComponentAtPoint(first, second, inputPoints, positions, offsets, names, options, 0, 0);
                 return;
               case 6:
-                InsertComponentAtPoint(pP1, pP2, points, posBend, distances, strings, holes, 0, 2);
-                InsertComponentAtPoint(pP1, pP2, points, posBend, distances, strings, holes, 0, 1);
+                InsertComponentAtPoint(first, second, inputPoints, positions, offsets, names, options, 0, 2);
+                InsertComponentAtPoint(first, second, inputPoints, positions, offsets, names, options, 0, 1);
                 return;
             };
         }
 
-        private void ApplyConnectionCaseFour(Point pPoint1, Point pPoint2, Point pPoint3, Point pPoint4, Beam pBeam, ArrayList points, Point mainPoint, int[] posBend, double[] distances, string[] strings, int[] holes) {
-            Point pP1 = new Point(pPoint1);
-            Point pP2 = new Point(pPoint2);
-            if (holes[1] != 0) {
-              OffsetConnectionPoints(ref pP1, ref pP2, pPoint3, pPoint4, PlateThickness, holes[1], pBeam, mainPoint);
+        private void ApplyStartTopConnection(Point startPoint, Point endPoint, Point startReference, Point endReference, Beam beam, ArrayList inputPoints, Point origin, int[] positions, double[] offsets, string[] names, int[] options) {
+            Point first = new Point(startPoint);
+            Point second = new Point(endPoint);
+            if (options[1] != 0) {
+              OffsetConnectionPoints(ref first, ref second, startReference, endReference, PlateThickness, options[1], beam, origin);
             };
 
-            switch(holes[0]) {
+            switch(options[0]) {
               case 1:
               case 3:
-                InsertComponentAtPoint(pP1, pP2, points, posBend, distances, strings, holes, 1, 1);
-                InsertComponentAtPoint(pP1, pP2, points, posBend, distances, strings, holes, 0, 2);
+                InsertComponentAtPoint(first, second, inputPoints, positions, offsets, names, options, 1, 1);
+                InsertComponentAtPoint(first, second, inputPoints, positions, offsets, names, options, 0, 2);
                 return;
               case 4:
-                InsertComponentAtPoint(pP1, pP2, points, posBend, distances, strings, holes, 1, 0);
-                InsertComponentAtPoint(pP1, pP2, points, posBend, distances, strings, holes, 0, 0);
+                InsertComponentAtPoint(first, second, inputPoints, positions, offsets, names, options, 1, 0);
+                InsertComponentAtPoint(first, second, inputPoints, positions, offsets, names, options, 0, 0);
                 return;
               case 5:
-                InsertComponentAtPoint(pP1, pP2, points, posBend, distances, strings, holes, 1, 0);
+                InsertComponentAtPoint(first, second, inputPoints, positions, offsets, names, options, 1, 0);
                 return;
               case 6:
-                InsertComponentAtPoint(pP1, pP2, points, posBend, distances, strings, holes, 1, 1);
-                InsertComponentAtPoint(pP1, pP2, points, posBend, distances, strings, holes, 1, 2);
+                InsertComponentAtPoint(first, second, inputPoints, positions, offsets, names, options, 1, 1);
+                InsertComponentAtPoint(first, second, inputPoints, positions, offsets, names, options, 1, 2);
                 return;
               case 7:
-                InsertComponentAtPoint(pP1, pP2, points, posBend, distances, strings, holes, 1, 1);
-                InsertComponentAtPoint(pP1, pP2, points, posBend, distances, strings, holes, 1, 2);
-                InsertComponentAtPoint(pP1, pP2, points, posBend, distances, strings, holes, 0, 2);
-                InsertComponentAtPoint(pP1, pP2, points, posBend, distances, strings, holes, 0, 1);
+                InsertComponentAtPoint(first, second, inputPoints, positions, offsets, names, options, 1, 1);
+                InsertComponentAtPoint(first, second, inputPoints, positions, offsets, names, options, 1, 2);
+                InsertComponentAtPoint(first, second, inputPoints, positions, offsets, names, options, 0, 2);
+                InsertComponentAtPoint(first, second, inputPoints, positions, offsets, names, options, 0, 1);
                 return;
             };
         }

@@ -209,7 +209,7 @@ namespace PrivaTra {
                         this.Inputs.ImgListCCEnd,
                         this.Inputs.CbEndOriginPosTopR,
                         this.Inputs.CbUseFromAttrEndTR }; // array with inputs values for the plugin
-          this.ApplyConnectionCaseTwo(startPoint, endPoint, startReference, endReference, beam, inputPoints, origin, positions, offsets, names, options);
+          this.ApplyEndTopConnection(startPoint, endPoint, startReference, endReference, beam, inputPoints, origin, positions, offsets, names, options);
         }
       }
       if (this.Inputs.TxtConnEndBR != string.Empty) { // BR
@@ -231,7 +231,7 @@ namespace PrivaTra {
                         this.Inputs.ImgListCCEnd,
                         this.Inputs.CbEndOriginPosBottomR,
                         this.Inputs.CbUseFromAttrEndBR };
-          this.ApplyConnectionCaseOne(startPoint, endPoint, startReference, endReference, beam, inputPoints, origin, positions, offsets, names, options);
+          this.ApplyEndBottomConnection(startPoint, endPoint, startReference, endReference, beam, inputPoints, origin, positions, offsets, names, options);
         }
       }
     }
@@ -256,7 +256,7 @@ namespace PrivaTra {
                         this.Inputs.ImgListCCStart,
                         this.Inputs.CbStOriginPosTopR,
                         this.Inputs.CbUseFromAttrStTR }; // array of TR inputs
-          this.ApplyConnectionCaseFour(startPoint, endPoint, startReference, endReference, beam, inputPoints, origin, positions, offsets, names, options);
+          this.ApplyStartTopConnection(startPoint, endPoint, startReference, endReference, beam, inputPoints, origin, positions, offsets, names, options);
         }
       }
       if (this.Inputs.TxtConnStartBR != string.Empty) { // BR
@@ -279,7 +279,7 @@ namespace PrivaTra {
                         this.Inputs.ImgListCCStart,
                         this.Inputs.CbStOriginPosBottomR,
                         this.Inputs.CbUseFromAttrStBR }; // BR inputs array
-          this.ApplyConnectionCaseThree(startPoint, endPoint, startReference, endReference, beam, inputPoints, origin, positions, offsets, names, options);
+          this.ApplyStartBottomConnection(startPoint, endPoint, startReference, endReference, beam, inputPoints, origin, positions, offsets, names, options);
         }
       }
     }
