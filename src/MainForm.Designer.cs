@@ -313,8 +313,8 @@ namespace PrivaTra
             this.LayoutModeComboBox.SelectedIndexChanged += new System.EventHandler(this.ApplyCatalogModeLayout);
             this.PrimaryTypeComboBox.SelectedIndexChanged += new System.EventHandler(this.ApplyPrimaryLayoutState);
             this.SecondaryTypeComboBox.SelectedIndexChanged += new System.EventHandler(this.ApplySecondaryLayoutState);
-            this.PrimaryOptionComboBox.SelectedIndexChanged += new System.EventHandler(this.RefreshAzcEnabled);
-            this.SecondaryOptionComboBox.SelectedIndexChanged += new System.EventHandler(this.RefreshBeeEnabled);
+            this.PrimaryOptionComboBox.SelectedIndexChanged += new System.EventHandler(this.RefreshPrimaryOptionEnabled);
+            this.SecondaryOptionComboBox.SelectedIndexChanged += new System.EventHandler(this.RefreshSecondaryOptionEnabled);
             this.PrimaryComponentCatalog.SelectionDone += new System.EventHandler(this.HandleFirstSelectionChanged);
             this.SecondaryComponentCatalog.SelectionDone += new System.EventHandler(this.HandleComponentSelected);
             this.PrimaryComponentTextBox.TextChanged += new System.EventHandler(this.HandleFirstTextChanged);
@@ -322,8 +322,8 @@ namespace PrivaTra
             this.BranchModeComboBox.SelectedIndexChanged += new System.EventHandler(this.ApplyBranchModeLayout);
             this.PrimaryBranchTypeComboBox.SelectedIndexChanged += new System.EventHandler(this.ApplyPrimaryBranchState);
             this.SecondaryBranchTypeComboBox.SelectedIndexChanged += new System.EventHandler(this.ApplySecondaryBranchState);
-            this.PrimaryBranchOptionComboBox.SelectedIndexChanged += new System.EventHandler(this.RefreshAziEnabled);
-            this.SecondaryBranchOptionComboBox.SelectedIndexChanged += new System.EventHandler(this.RefreshBanEnabled);
+            this.PrimaryBranchOptionComboBox.SelectedIndexChanged += new System.EventHandler(this.RefreshPrimaryBranchOptionEnabled);
+            this.SecondaryBranchOptionComboBox.SelectedIndexChanged += new System.EventHandler(this.RefreshSecondaryBranchOptionEnabled);
             this.PrimaryBranchComponentCatalog.SelectionDone += new System.EventHandler(this.HandleThirdSelectionChanged);
             this.SecondaryBranchComponentCatalog.SelectionDone += new System.EventHandler(this.HandleFourthSelectionChanged);
             this.PrimaryBranchComponentTextBox.TextChanged += new System.EventHandler(this.HandleBranchTextChanged);

@@ -10,7 +10,7 @@ namespace PrivaTra
 		/// The option field is editable only when an option other than the first is chosen and a
 		/// layout mode other than 0 is active. If either is at index 0, the field is disabled.
 		/// </summary>
-		private void RefreshAzcEnabled(object sender, EventArgs e)
+		private void RefreshPrimaryOptionEnabled(object sender, EventArgs e)
 		{
 			int selectedIndex;
 			selectedIndex = this.PrimaryOptionComboBox.SelectedIndex;
@@ -24,7 +24,7 @@ namespace PrivaTra
 			}
 		}
 
-		private void RefreshBeeEnabled(object sender, EventArgs e)
+		private void RefreshSecondaryOptionEnabled(object sender, EventArgs e)
 		{
 			int selectedIndex;
 			selectedIndex = this.SecondaryOptionComboBox.SelectedIndex;
@@ -452,9 +452,9 @@ namespace PrivaTra
 		}
 
 		/// <summary>
-		/// Same two-condition rule as RefreshAzcEnabled, but it is gated by the branch mode.
+		/// Same two-condition rule as RefreshPrimaryOptionEnabled, but it is gated by the branch mode.
 		/// </summary>
-		private void RefreshAziEnabled(object sender, EventArgs e)
+		private void RefreshPrimaryBranchOptionEnabled(object sender, EventArgs e)
 		{
 			int selectedIndex;
 			selectedIndex = this.PrimaryBranchOptionComboBox.SelectedIndex;
@@ -468,7 +468,7 @@ namespace PrivaTra
 			}
 		}
 
-		private void RefreshBanEnabled(object sender, EventArgs e)
+		private void RefreshSecondaryBranchOptionEnabled(object sender, EventArgs e)
 		{
 			int selectedIndex;
 			selectedIndex = this.SecondaryBranchOptionComboBox.SelectedIndex;

@@ -27,8 +27,8 @@ namespace PrivaTra
             Point _otherPoint = new Point(startPoint + _vec);
             List<Point> result = new List<Point>();
             Intersect.LineSolidIntersect intersect = new Intersect.LineSolidIntersect(ActiveModel);
-            var haha = intersect.LineIntersect(Intersect.GetPartFacesPoints(cutPart, Solid.SolidCreationTypeEnum.NORMAL), _otherPoint, startPoint);
-            foreach (Point newPoint in haha)
+            var intersections = intersect.LineIntersect(Intersect.GetPartFacesPoints(cutPart, Solid.SolidCreationTypeEnum.NORMAL), _otherPoint, startPoint);
+            foreach (Point newPoint in intersections)
             {
                 result.Add(newPoint);
             }
@@ -126,8 +126,8 @@ namespace PrivaTra
             Vector direction = new Vector(beam.EndPoint - beam.StartPoint);
             Point backPoint = new Point(point - direction);
             Intersect.LineSolidIntersect intersect = new Intersect.LineSolidIntersect(ActiveModel);
-            var haha = intersect.LineIntersect(Intersect.GetPartFacesPoints(otherPart, Solid.SolidCreationTypeEnum.NORMAL), backPoint, point);
-            double distance = Geo.GetDistanceBeetveenTwoPoints3D(haha[0], point);
+            var intersections = intersect.LineIntersect(Intersect.GetPartFacesPoints(otherPart, Solid.SolidCreationTypeEnum.NORMAL), backPoint, point);
+            double distance = Geo.GetDistanceBeetveenTwoPoints3D(intersections[0], point);
             direction.Normalize(distance);
             Point offsetPoint = new Point();
             if (Compare.LE(point.Y, 0))

@@ -43,8 +43,8 @@ namespace PrivaTra {
                 sndPoint.Y -= 1000;
                 break;
               };
-            List<Point> another_points = new List<Point>();
-            another_points.Add(pPoint1);
+            List<Point> arcPoints = new List<Point>();
+            arcPoints.Add(pPoint1);
             // With zero360 the angle is taken as its complement to a full turn, e.g. 90 becomes
             // 270. An input of 360 gives 0 and takes the straight branch.
             if (zero360) {
@@ -79,13 +79,13 @@ namespace PrivaTra {
               Point zp1 = RotatePointAround(pPoint1, sndPoint, angle);
               sp1.AddPoints(new Point[] {zp1});
               sp1.End();
-              another_points.Add(zp1);
-              another_points.Add(sndPoint);
-              another_points.Add(zeroPoint);
+              arcPoints.Add(zp1);
+              arcPoints.Add(sndPoint);
+              arcPoints.Add(zeroPoint);
             } else {
-              another_points.Add(sndPoint);
+              arcPoints.Add(sndPoint);
             };
-            return another_points;
+            return arcPoints;
         }
 
         private void ApplyEndBottomConnection(Point startPoint, Point endPoint, Point startReference, Point endReference, Beam beam, ArrayList inputPoints, Point origin, int[] positions, double[] offsets, string[] names, int[] options) {
@@ -212,7 +212,7 @@ namespace PrivaTra {
         /// Bolts are laid out in the plate's own plane, taking contour point 1 as origin and the
         /// edges toward points 0 and 2 as axes, so the contour must have at least three points.
         /// </summary>
-        private void InsertBoltGroupAndHoles(ContourPlate pPlate, Beam pBeam, BentPlate pMainPlate) {
+        private void InsertEndBoltGroupAndHoles(ContourPlate pPlate, Beam pBeam, BentPlate pMainPlate) {
             List<Point> pPoints = GetContourPoints(pPlate);
             CoordinateSystem plateSystem = new CoordinateSystem(pPoints[1], new Vector(pPoints[0] - pPoints[1]), new Vector(pPoints[2] - pPoints[1]));
             SetPlane plane = new SetPlane(new Model());
@@ -278,17 +278,17 @@ namespace PrivaTra {
               bolts.Modify();
               if (Inputs.ImgListFlangeHole != 0) {
                 bolts.Select();
-                CutFlangeHoles(bolts.BoltPositions, pPoints, pMainPlate);
+                CutEndFlangeHoles(bolts.BoltPositions, pPoints, pMainPlate);
               };
             };
             plane.End();
         }
 
         /// <summary>
-        /// Same as InsertBoltGroupAndHoles, except that it uses the start-end rotation and the
-        /// second hole cutter.
+        /// Same as InsertEndBoltGroupAndHoles, except that it uses the start rotation and the start
+        /// hole cutter.
         /// </summary>
-        private void InsertBoltGroupAndHolesAlt(ContourPlate pPlate, Beam pBeam, BentPlate pMainPlate) {
+        private void InsertStartBoltGroupAndHoles(ContourPlate pPlate, Beam pBeam, BentPlate pMainPlate) {
             List<Point> pPoints = GetContourPoints(pPlate);
             CoordinateSystem plateSystem = new CoordinateSystem(pPoints[1], new Vector(pPoints[0] - pPoints[1]), new Vector(pPoints[2] - pPoints[1]));
             SetPlane plane = new SetPlane(new Model());
@@ -344,13 +344,13 @@ namespace PrivaTra {
               bolts.Modify();
               if (Inputs.ImgListFlangeHole != 0) {
                 bolts.Select();
-                CutFlangeHoles2(bolts.BoltPositions, pPoints, pMainPlate);
+                CutStartFlangeHoles(bolts.BoltPositions, pPoints, pMainPlate);
               };
             };
             plane.End();
         }
 
-		private void CutFlangeHoles(ArrayList boltPositions, List<Point> pPoints, BentPlate pMainPlate) {
+		private void CutEndFlangeHoles(ArrayList boltPositions, List<Point> pPoints, BentPlate pMainPlate) {
 		  foreach(Point pPoint in boltPositions) {
 			Point pPoint1 = new Point(pPoint);
 		    // Each hole starts at the plate edge between contour points 1 and 2, reached by

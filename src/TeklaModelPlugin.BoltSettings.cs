@@ -25,7 +25,7 @@ namespace PrivaTra
         /// <param name="bentPlate">
         ///     The BentPlate to cut
         /// </param>
-        private void CutFlangeHoles2(ArrayList alPoints, List<Point> ptsToUse,
+        private void CutStartFlangeHoles(ArrayList alPoints, List<Point> ptsToUse,
             BentPlate bentPlate)
         {
             // One hole is cut for each point in alPoints; an empty list cuts nothing.
@@ -798,7 +798,7 @@ namespace PrivaTra
         /// </summary>
         /// <param name="profile">The selected profile</param>
         /// <returns>The thickness of the profile</returns>
-        private double GetProfileValueBySymbol(string profile)
+        private double GetProfileThickness(string profile)
         {
             // Returns the "s" parameter as thickness, or 0 if the profile or symbol is not found.
             // If a symbol repeats, the last match wins.

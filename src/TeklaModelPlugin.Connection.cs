@@ -52,8 +52,8 @@ namespace PrivaTra
             ArrayList mainBeamLCL = mainBeam.GetCenterLine(false);
             CreateBendComponent(mainBeam, PlateThickness, ccSt, ccEn, false, 2);
 
-            InsertBoltGroupAndHolesAlt(ccSt, beam1, bentPlate);
-            InsertBoltGroupAndHoles(ccEn, beam2, bentPlate);
+            InsertStartBoltGroupAndHoles(ccSt, beam1, bentPlate);
+            InsertEndBoltGroupAndHoles(ccEn, beam2, bentPlate);
 
             Point BP_MB = new Point();
             Point EP_MB = new Point();
@@ -99,7 +99,7 @@ namespace PrivaTra
             // The order matters here. plateThickness is halved into LateralOffset before it is
             // multiplied by 6. For example, a dimension of 4 gives LateralOffset 2 and then
             // plateThickness 24.
-            PlateThickness = GetProfileValueBySymbol(Inputs.TxtProfile);
+            PlateThickness = GetProfileThickness(Inputs.TxtProfile);
             plateThickness2 = GetProfileDimension2(Inputs.TxtProfile);
             plateThickness = GetProfileDimension(Inputs.TxtProfile);
             LateralOffset = plateThickness / 2.0;

@@ -19,7 +19,7 @@ namespace PrivaTra
         /// left list takes Z in [points3.Z, corner.Z). A point at exactly corner.Z goes into
         /// neither list.
         /// </summary>
-        void CollectPointsBelowMidY(List<Point> sp, Point points2, Point points3, Point corner, ref List<Point> SPRightFuction, ref List<Point> SPLeftFuction)
+        void CollectPointsBelowMidY(List<Point> sp, Point points2, Point points3, Point corner, ref List<Point> rightPoints, ref List<Point> leftPoints)
         {
             foreach (Point item in sp)
             {
@@ -27,13 +27,13 @@ namespace PrivaTra
 
                 if (Compare.LT(SP.X, points2.X) && Compare.LT(SP.Y, 0) && Compare.LE(SP.Z, points2.Z) && Compare.GT(SP.Z, corner.Z))
                 {
-                    SPRightFuction.Add(SP);
+                    rightPoints.Add(SP);
                 }
                 if (Compare.LT(SP.X, points3.X) && Compare.LT(SP.Y, 0) && Compare.GE(SP.Z, points3.Z))
                 {
                     if (Compare.LT(SP.Z, corner.Z))
                     {
-                        SPLeftFuction.Add(SP);
+                        leftPoints.Add(SP);
 
                     }
                 }
@@ -43,7 +43,7 @@ namespace PrivaTra
         /// This has the same filter as CollectPointsBelowMidY; only the call site in
         /// SplitContourPoints differs.
         /// </summary>
-        void CollectPointsBelowMidYAlt(List<Point> sp, Point points2, Point points3, Point corner, ref List<Point> SPRightFuction, ref List<Point> SPLeftFuction)
+        void CollectPointsBelowMidYAlt(List<Point> sp, Point points2, Point points3, Point corner, ref List<Point> rightPoints, ref List<Point> leftPoints)
         {
             foreach (Point item in sp)
             {
@@ -51,13 +51,13 @@ namespace PrivaTra
 
                 if (Compare.LT(SP.X, points2.X) && Compare.LT(SP.Y, 0) && Compare.LE(SP.Z, points2.Z) && Compare.GT(SP.Z, corner.Z))
                 {
-                    SPRightFuction.Add(SP);
+                    rightPoints.Add(SP);
                 }
                 if (Compare.LT(SP.X, points3.X) && Compare.LT(SP.Y, 0) && Compare.GE(SP.Z, points3.Z))
                 {
                     if (Compare.LT(SP.Z, corner.Z))
                     {
-                        SPLeftFuction.Add(SP);
+                        leftPoints.Add(SP);
 
                     }
                 }
@@ -68,7 +68,7 @@ namespace PrivaTra
         /// This mirrors CollectPointsBelowMidY for points with Y above 0. Points with Y equal to 0
         /// fall into neither list.
         /// </summary>
-        void CollectPointsAboveMidY(List<Point> sp, Point points2, Point points3, Point corner, ref List<Point> SPRightFuction, ref List<Point> SPLeftFuction)
+        void CollectPointsAboveMidY(List<Point> sp, Point points2, Point points3, Point corner, ref List<Point> rightPoints, ref List<Point> leftPoints)
         {
             foreach (Point item in sp)
             {
@@ -76,13 +76,13 @@ namespace PrivaTra
 
                 if (Compare.LT(SP.X, points2.X) && Compare.GT(SP.Y, 0) && Compare.LE(SP.Z, points2.Z) && Compare.GT(SP.Z, corner.Z))
                 {
-                    SPRightFuction.Add(SP);
+                    rightPoints.Add(SP);
                 }
                 if (Compare.LT(SP.X, points3.X) && Compare.GT(SP.Y, 0) && Compare.GE(SP.Z, points3.Z))
                 {
                     if (Compare.LT(SP.Z, corner.Z))
                     {
-                        SPLeftFuction.Add(SP);
+                        leftPoints.Add(SP);
 
                     }
                 }
@@ -137,30 +137,30 @@ namespace PrivaTra
         /// </summary>
         void SplitContourPoints(List<Point> points, ref List<Point> SPRight, ref List<Point> SPLeft, Point corner2, Point corner3, Point corner, string rotation)
         {
-            List<Point> rigthPoints = new List<Point>(); List<Point> leftPoints = new List<Point>();
+            List<Point> rightPoints = new List<Point>(); List<Point> leftPoints = new List<Point>();
             bool flag = rotation == TextLookup.brc(110451);
             if (flag)
             {
                 if (Inputs.CbRotation != 0)
                 {
-                    CollectPointsAboveMidY(points, corner2, corner3, corner, ref rigthPoints, ref leftPoints);
+                    CollectPointsAboveMidY(points, corner2, corner3, corner, ref rightPoints, ref leftPoints);
                 }
                 else
                 {
-                    CollectPointsBelowMidYAlt(points, corner2, corner3, corner, ref rigthPoints, ref leftPoints);
+                    CollectPointsBelowMidYAlt(points, corner2, corner3, corner, ref rightPoints, ref leftPoints);
                 }
             }
             else if (Inputs.CbRotation == 0)
             {
-                FilterPointsByZone(points, corner2, corner3, corner, ref rigthPoints, ref leftPoints);
+                FilterPointsByZone(points, corner2, corner3, corner, ref rightPoints, ref leftPoints);
             }
             else
             {
-                CollectPointsBelowMidY(points, corner2, corner3, corner, ref rigthPoints, ref leftPoints);
+                CollectPointsBelowMidY(points, corner2, corner3, corner, ref rightPoints, ref leftPoints);
             }
             // Sorting happens after collection. The output ref lists are rebuilt from the
             // collected points rather than appended to.
-            CollectSortedPoints(ref SPRight, rigthPoints);
+            CollectSortedPoints(ref SPRight, rightPoints);
             CollectSortedPoints(ref SPLeft, leftPoints);
         }
 
@@ -169,7 +169,7 @@ namespace PrivaTra
         /// Only the 110451 and 110477 texts set the outputs; any other text leaves every ref
         /// argument unchanged.
         /// </summary>
-        void ComputeBeamReferencePoints(ref Point p1, ref Point p2, ref Point p3, ref Vector vector, ref Vector vectorPraAcha, string SPEpBe, Beam beam, Point SPp1, Point SPp2)
+        void ComputeBeamReferencePoints(ref Point p1, ref Point p2, ref Point p3, ref Vector vector, ref Vector upVector, string SPEpBe, Beam beam, Point SPp1, Point SPp2)
         {
             if (SPEpBe == TextLookup.brc(110451))
             {
@@ -193,7 +193,7 @@ namespace PrivaTra
 
                 // The direction points away from the chosen end, along the beam.
                 vector = new Vector(beam.EndPoint - beam.StartPoint);
-                vectorPraAcha = new Vector(0, 0, 1000);
+                upVector = new Vector(0, 0, 1000);
                 return;
             }
             if (SPEpBe == TextLookup.brc(110477))
@@ -214,7 +214,7 @@ namespace PrivaTra
                 p2 = new Point(ExtraPoints[2]);
 
                 vector = new Vector(beam.StartPoint - beam.EndPoint);
-                vectorPraAcha = new Vector(0, 0, 1000);
+                upVector = new Vector(0, 0, 1000);
             }
         }
 
@@ -512,19 +512,19 @@ namespace PrivaTra
         /// The cp1 and cp2 parameters are reassigned locally, so the caller's plates are never
         /// replaced.
         /// </summary>
-        void CreateEndContourPlate(ContourPlate cp1, ContourPlate cp2, Beam beam1, Beam beam2, double commonAngle, Point cp1Dims, Point cp2Dims)
+        void CreateEndContourPlate(ContourPlate cp1, ContourPlate cp2, Beam beam1, Beam beam2, double height, Point cp1Dims, Point cp2Dims)
         {
             Point pointTmp;
-            cp2 = CutBeamEnd(beam1, beam2, commonAngle, out pointTmp);
+            cp2 = CutBeamEnd(beam1, beam2, height, out pointTmp);
 
             Point eP2 = new Point(cp1Dims);
 
             ArrayList originalPoints = beam1.GetCenterLine(false);
 
             // The bend component must exist before bolts are placed, because
-            // InsertBoltGroupAndHoles reads the bentPlate field it leaves behind.
-            CreateBendComponent(beam1, commonAngle, cp2, cp1, true, 1);
-            InsertBoltGroupAndHoles(cp2, beam2, bentPlate);
+            // InsertEndBoltGroupAndHoles reads the bentPlate field it leaves behind.
+            CreateBendComponent(beam1, height, cp2, cp1, true, 1);
+            InsertEndBoltGroupAndHoles(cp2, beam2, bentPlate);
 
             Point origin = new Point();
 
@@ -542,10 +542,10 @@ namespace PrivaTra
             ApplyEndCuts(cp1Dims, cp2Dims, eP2, pointTmp, beam2, originalPoints, origin);
         }
 
-        void CreateStartContourPlate(ContourPlate cp1, ContourPlate cp2, Beam beam1, Beam beam2, double commonAngle, Point cp1Dims, Point cp2Dims)
+        void CreateStartContourPlate(ContourPlate cp1, ContourPlate cp2, Beam beam1, Beam beam2, double height, Point cp1Dims, Point cp2Dims)
         {
             Point pointTmp;
-            cp1 = CreateFlangePlate(beam1, beam2, commonAngle, out pointTmp);
+            cp1 = CreateFlangePlate(beam1, beam2, height, out pointTmp);
 
             Point CP1O = new Point(cp2Dims);
 
@@ -553,8 +553,8 @@ namespace PrivaTra
 
             // The last argument 0 marks the start side, where the end path passes 1, and the plate
             // order is swapped relative to that path.
-            CreateBendComponent(beam1, commonAngle, cp1, cp2, true, 0);
-            InsertBoltGroupAndHolesAlt(cp1, beam2, bentPlate);
+            CreateBendComponent(beam1, height, cp1, cp2, true, 0);
+            InsertStartBoltGroupAndHoles(cp1, beam2, bentPlate);
 
             Point origin = new Point();
 
@@ -573,7 +573,7 @@ namespace PrivaTra
         /// Chooses the end of beam2 nearer to the beam1 line, measured to the infinite line. A tie
         /// goes to the start side.
         /// </summary>
-        void CreateContourPlatesForBeam(Beam beam1, Beam beam2, double commonAngle, Point cp1Dims, Point cp2Dims)
+        void CreateContourPlatesForBeam(Beam beam1, Beam beam2, double height, Point cp1Dims, Point cp2Dims)
         {
             ContourPlate cut1 = new ContourPlate();
             ContourPlate cut2 = new ContourPlate();
@@ -588,11 +588,11 @@ namespace PrivaTra
             if (Compare.LE(dist1, dist2))
             {
                 // Argument order swaps here: beam2 is passed as beam1 and the main beam as beam2.
-                CreateStartContourPlate(cut1, cut2, beam2, mainBeam, commonAngle, cp1Dims, cp2Dims);
+                CreateStartContourPlate(cut1, cut2, beam2, mainBeam, height, cp1Dims, cp2Dims);
                 return;
             }
 
-            CreateEndContourPlate(cut1, cut2, beam2, mainBeam, commonAngle, cp1Dims, cp2Dims);
+            CreateEndContourPlate(cut1, cut2, beam2, mainBeam, height, cp1Dims, cp2Dims);
         }
 
 

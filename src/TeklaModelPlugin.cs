@@ -260,17 +260,17 @@ namespace PrivaTra
             ComponentSelector selector = new ComponentSelector();
             selector.beam = platformMainB;
             selector.plugin = this;
-            var helpVar21 = 0.0;
+            var radius = 0.0;
             // The radius given to the component is the larger of plateThickness2 and the bend
             // radius. For example, a thickness of 8 with a radius of 5 gives 8, so the radius is
             // never smaller than the plate thickness.
             if (Compare.GT(plateThickness2, PluginInput.TxtBendRadius))
             {
-                helpVar21 = plateThickness2;
+                radius = plateThickness2;
             }
             else
             {
-                helpVar21 = PluginInput.TxtBendRadius;
+                radius = PluginInput.TxtBendRadius;
             }
             
             System.Collections.ArrayList PMBcenterLine = selector.beam.GetCenterLine(true);
@@ -287,7 +287,7 @@ namespace PrivaTra
             selector.component.SetAttribute("Offset1", 0);
             selector.component.SetAttribute("Offset2", 0);
             selector.component.SetAttribute("Offset3", 0);
-            selector.component.SetAttribute("RADIUS", helpVar21);
+            selector.component.SetAttribute("RADIUS", radius);
             selector.component.SetAttribute("NAME", PluginInput.TxtName);
             selector.component.SetAttribute("CLASS", PluginInput.TxtClass);
             selector.component.SetAttribute("PREFIX", PluginInput.TxtPartPrefix);
