@@ -21,44 +21,44 @@ namespace PrivaTra
             setPlane.AddPoints(new Point[] { startPoint });
             setPlane.AddModelObjects(new ModelObject[] { cutPart, directionBeam });
             setPlane.Begin(new CoordinateSystem(PlanePoints[0], new Vector(PlanePoints[1] - PlanePoints[0]), new Vector(PlanePoints[2] - PlanePoints[0])));
-            List<Point> _3DPoints = new List<Point>();
+            List<Point> flangePoints = new List<Point>();
 
-            Vector _vec = new Vector(directionBeam.EndPoint - directionBeam.StartPoint);
-            Point _otherPoint = new Point(startPoint + _vec);
+            Vector direction = new Vector(directionBeam.EndPoint - directionBeam.StartPoint);
+            Point otherPoint = new Point(startPoint + direction);
             List<Point> result = new List<Point>();
             Intersect.LineSolidIntersect intersect = new Intersect.LineSolidIntersect(ActiveModel);
-            var intersections = intersect.LineIntersect(Intersect.GetPartFacesPoints(cutPart, Solid.SolidCreationTypeEnum.NORMAL), _otherPoint, startPoint);
+            var intersections = intersect.LineIntersect(Intersect.GetPartFacesPoints(cutPart, Solid.SolidCreationTypeEnum.NORMAL), otherPoint, startPoint);
             foreach (Point newPoint in intersections)
             {
                 result.Add(newPoint);
             }
-            double dis = Geo.GetDistanceBeetveenTwoPoints3D(result[0], directionBeam.StartPoint);
-            double dis2 = Geo.GetDistanceBeetveenTwoPoints3D(result[1], directionBeam.StartPoint);
+            double firstDistance = Geo.GetDistanceBeetveenTwoPoints3D(result[0], directionBeam.StartPoint);
+            double secondDistance = Geo.GetDistanceBeetveenTwoPoints3D(result[1], directionBeam.StartPoint);
 
-            Point _3DPoint1 = new Point();
-            Point _3DPoint2 = new Point();
-            Point pt1 = new Point();
+            Point upperPoint = new Point();
+            Point lowerPoint = new Point();
+            Point nearPoint = new Point();
             LineSegment segment = new LineSegment();
-            if (Compare.LT(dis, dis2))
-                pt1 = new Point(result[0]);
+            if (Compare.LT(firstDistance, secondDistance))
+                nearPoint = new Point(result[0]);
             else
-                pt1 = new Point(result[1]);
-            Line l1 = new Line(pt1, new Point(pt1 - _vec));
-            pt1.Y += plateThickness2 / 2;
-            Line l2 = new Line(pt1, new Point(pt1.X - 100, pt1.Y, pt1.Z));
-            segment = Intersection.LineToLine(l1, l2);
-            _3DPoint1 = new Point(segment.Point1);
-            _3DPoint1.Z += Inputs.TxtFlangeHeightEnd / 2;
-            _3DPoint2 = new Point(segment.Point1);
-            _3DPoint2.Z -= Inputs.TxtFlangeHeightEnd / 2;
-            _3DPoints.Add(_3DPoint1);
-            _3DPoints.Add(_3DPoint2);
-            _3DPoints.Add(segment.Point1);
+                nearPoint = new Point(result[1]);
+            Line directionLine = new Line(nearPoint, new Point(nearPoint - direction));
+            nearPoint.Y += plateThickness2 / 2;
+            Line crossLine = new Line(nearPoint, new Point(nearPoint.X - 100, nearPoint.Y, nearPoint.Z));
+            segment = Intersection.LineToLine(directionLine, crossLine);
+            upperPoint = new Point(segment.Point1);
+            upperPoint.Z += Inputs.TxtFlangeHeightEnd / 2;
+            lowerPoint = new Point(segment.Point1);
+            lowerPoint.Z -= Inputs.TxtFlangeHeightEnd / 2;
+            flangePoints.Add(upperPoint);
+            flangePoints.Add(lowerPoint);
+            flangePoints.Add(segment.Point1);
             // Registering the list before End lets the plane restore these points to global
             // coordinates.
-            setPlane.AddList(_3DPoints);
+            setPlane.AddList(flangePoints);
             setPlane.End();
-            return _3DPoints;
+            return flangePoints;
         }
         /// <summary>
         /// Fillets the corner at startPoint, slides the four flange points along their edges by the

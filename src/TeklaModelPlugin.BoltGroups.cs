@@ -372,16 +372,16 @@ namespace PrivaTra {
 		    pPoint6.Y += Inputs.TxtFlangeHoleHeight / 2.0;
 		    Point pPoint5 = new Point(pPoint2);
 		    pPoint5.Y -= Inputs.TxtFlangeHoleHeight / 2.0;
-		    ContourPlate flange_hole_no_trim1 = new ContourPlate();
+		    ContourPlate contourPlate = new ContourPlate();
 		    // Option 1 gives a plain rectangle. Option 2 pushes every corner outward by the
 		    // chamfer size and rounds it, so the straight part of each side keeps the set width
 		    // and height. Any other value leaves the contour empty.
 		    switch (Inputs.ImgListFlangeHole) {
 			  case 1:
-			    flange_hole_no_trim1.Contour.AddContourPoint(new ContourPoint(pPoint3, null));
-			    flange_hole_no_trim1.Contour.AddContourPoint(new ContourPoint(pPoint4, null));
-			    flange_hole_no_trim1.Contour.AddContourPoint(new ContourPoint(pPoint5, null));
-			    flange_hole_no_trim1.Contour.AddContourPoint(new ContourPoint(pPoint6, null));
+			    contourPlate.Contour.AddContourPoint(new ContourPoint(pPoint3, null));
+			    contourPlate.Contour.AddContourPoint(new ContourPoint(pPoint4, null));
+			    contourPlate.Contour.AddContourPoint(new ContourPoint(pPoint5, null));
+			    contourPlate.Contour.AddContourPoint(new ContourPoint(pPoint6, null));
 			    break;
 			  case 2:
 			    Chamfer chamfer1 = new Chamfer();
@@ -395,25 +395,25 @@ namespace PrivaTra {
 			    pPoint6.Y += Inputs.TxtFlangeHoleChamfer;
 			    pPoint5.X += Inputs.TxtFlangeHoleChamfer;
 			    pPoint5.Y -= Inputs.TxtFlangeHoleChamfer;
-			    flange_hole_no_trim1.Contour.AddContourPoint(new ContourPoint(pPoint3, chamfer1));
-			    flange_hole_no_trim1.Contour.AddContourPoint(new ContourPoint(pPoint4, chamfer1));
-			    flange_hole_no_trim1.Contour.AddContourPoint(new ContourPoint(pPoint5, chamfer1));
-			    flange_hole_no_trim1.Contour.AddContourPoint(new ContourPoint(pPoint6, chamfer1));
+			    contourPlate.Contour.AddContourPoint(new ContourPoint(pPoint3, chamfer1));
+			    contourPlate.Contour.AddContourPoint(new ContourPoint(pPoint4, chamfer1));
+			    contourPlate.Contour.AddContourPoint(new ContourPoint(pPoint5, chamfer1));
+			    contourPlate.Contour.AddContourPoint(new ContourPoint(pPoint6, chamfer1));
 				break;
 		    };
 		    // The profile string is built from the thickness, with a decimal comma replaced by a
 		    // point so the string reads the same under any culture.
-		    flange_hole_no_trim1.Profile.ProfileString = TextLookup.brc(110473) + plateThickness2.ToString().Replace(',', '.');
-		    flange_hole_no_trim1.Position.Depth = Position.DepthEnum.MIDDLE;
-		    flange_hole_no_trim1.Class = TextLookup.brc(92907);
-		    flange_hole_no_trim1.Insert();
+		    contourPlate.Profile.ProfileString = TextLookup.brc(110473) + plateThickness2.ToString().Replace(',', '.');
+		    contourPlate.Position.Depth = Position.DepthEnum.MIDDLE;
+		    contourPlate.Class = TextLookup.brc(92907);
+		    contourPlate.Insert();
 		    // The cutting plate is only a tool: it is inserted, used to cut the main plate, then
 		    // deleted. The cut has to be inserted before the Delete.
 		    BooleanPart booleanPart = new BooleanPart();
 		    booleanPart.Father = pMainPlate;
-		    booleanPart.OperativePart = flange_hole_no_trim1;
+		    booleanPart.OperativePart = contourPlate;
 		    booleanPart.Insert();
-			flange_hole_no_trim1.Delete();
+			contourPlate.Delete();
 		  };
 		}
     }

@@ -94,8 +94,8 @@ namespace PrivaTra
             if (masterPart.ID != 0)
                 obj2 = ActiveModel.SelectModelObject(masterPart) as Beam;
             Beam beamUpFoldPlate = CreateBeam(stP, enP);
-            ArrayList myFaceNormals1 = beamUpFoldPlate.GetCenterLine(false);
-            axisSegment = new LineSegment((Point)myFaceNormals1[0], (Point)myFaceNormals1[1]);
+            ArrayList centerLine = beamUpFoldPlate.GetCenterLine(false);
+            axisSegment = new LineSegment((Point)centerLine[0], (Point)centerLine[1]);
             // The order matters here. plateThickness is halved into LateralOffset before it is
             // multiplied by 6. For example, a dimension of 4 gives LateralOffset 2 and then
             // plateThickness 24.
@@ -163,28 +163,28 @@ namespace PrivaTra
         }
         /// <summary>
         /// Intersects the infinite line through fixedLine with the vertical plane through the
-        /// nearest bounding-box edge of platePartAlpha. The result is written to point, and no
+        /// nearest bounding-box edge of beam. The result is written to point, and no
         /// intersection leaves point null.
         /// </summary>
-        private void IntersectLineWithBeamPlane(Beam platePartAlpha, Point startPoint, LineSegment fixedLine, ref Point point)
+        private void IntersectLineWithBeamPlane(Beam beam, Point startPoint, LineSegment fixedLine, ref Point point)
         {
-            Tuple<LineSegment, Point> lineSegmentAndPointTuple = FindClosestEdge(startPoint, platePartAlpha);
+            Tuple<LineSegment, Point> lineSegmentAndPointTuple = FindClosestEdge(startPoint, beam);
             Vector vector = new Vector(lineSegmentAndPointTuple.Item1.Point2 - lineSegmentAndPointTuple.Item1.Point1);
             Vector vector2 = new Vector(lineSegmentAndPointTuple.Item2 - lineSegmentAndPointTuple.Item1.Point1);
             point = Intersection.LineToPlane(new Line(fixedLine), new GeometricPlane(lineSegmentAndPointTuple.Item1.Point1, vector, vector2));
         }
         /// <summary>
-        /// Returns the bounding-box edge of platePart nearest to striker, plus a second point 100
+        /// Returns the bounding-box edge of beam nearest to startPoint, plus a second point 100
         /// units above that edge's first point, so the pair spans a vertical plane through the
         /// edge.
         /// </summary>
-        private Tuple<LineSegment, Point> FindClosestEdge(Point striker, Beam platePart)
+        private Tuple<LineSegment, Point> FindClosestEdge(Point startPoint, Beam beam)
         {
             LineSegment lineSegment = null;
-            List<LineSegment> listOfLinesSegment = GetBoundingBoxEdges(platePart);
+            List<LineSegment> listOfLinesSegment = GetBoundingBoxEdges(beam);
             double[] array = new double[listOfLinesSegment.Count];
             foreach (LineSegment line in listOfLinesSegment)
-                array[listOfLinesSegment.IndexOf(line)] = Tekla.Structures.Geometry3d.Distance.PointToLine(striker, new Line(line.Point1, line.Point2));
+                array[listOfLinesSegment.IndexOf(line)] = Tekla.Structures.Geometry3d.Distance.PointToLine(startPoint, new Line(line.Point1, line.Point2));
             int minIndex = 0;
             int minIndex2 = -1;
             // Only indices 1 and up are compared; index 0 is the starting minimum. minIndex2

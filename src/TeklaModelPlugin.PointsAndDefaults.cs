@@ -179,12 +179,12 @@ namespace PrivaTra
 
                 // A 10-unit segment along global X through the beam end lets the closest-point
                 // search slide p3 onto the help line at that end's X.
-                var lineSegmentInDimsSimple4 = new LineSegment(p3, new Point(p3.X + 10, p3.Y, p3.Z));
+                var endLine = new LineSegment(p3, new Point(p3.X + 10, p3.Y, p3.Z));
 
-                var closestPoints4 = cs_net_lib.Geo.GetClosestPointsBetweenTwoLineSegments3D(
-                    lineSegmentInDimsSimple4.Point1, lineSegmentInDimsSimple4.Point2, helpLine.Point1, helpLine.Point2, true, true);
+                var closestPoints = cs_net_lib.Geo.GetClosestPointsBetweenTwoLineSegments3D(
+                    endLine.Point1, endLine.Point2, helpLine.Point1, helpLine.Point2, true, true);
 
-                p3 = closestPoints4[0];
+                p3 = closestPoints[0];
 
                 // The start side reads EndCornerPoints and the end side reads ExtraPoints. Both
                 // need at least seven entries.
@@ -203,12 +203,12 @@ namespace PrivaTra
 
                 var helpLine = new LineSegment(SPp1, SPp2);
 
-                var lineSegmentInDimsSimple4 = new LineSegment(p3, new Point(p3.X + 10, p3.Y, p3.Z));
+                var endLine = new LineSegment(p3, new Point(p3.X + 10, p3.Y, p3.Z));
 
-                var closestPoints4 = cs_net_lib.Geo.GetClosestPointsBetweenTwoLineSegments3D(
-                    lineSegmentInDimsSimple4.Point1, lineSegmentInDimsSimple4.Point2, helpLine.Point1, helpLine.Point2, true, true);
+                var closestPoints = cs_net_lib.Geo.GetClosestPointsBetweenTwoLineSegments3D(
+                    endLine.Point1, endLine.Point2, helpLine.Point1, helpLine.Point2, true, true);
 
-                p3 = closestPoints4[0];
+                p3 = closestPoints[0];
 
                 p1 = new Point(ExtraPoints[6]);
                 p2 = new Point(ExtraPoints[2]);

@@ -118,12 +118,12 @@ namespace PrivaTra
         {
             InputPickState pickState = new InputPickState();
             pickState.plugin = this;
-            List<InputDefinition> PointGeoList = new List<InputDefinition>();
+            List<InputDefinition> inputDefinitions = new List<InputDefinition>();
             pickState.picker = new Picker();
             try
             {
-                ArrayList TempList = pickState.picker.PickPoints(Picker.PickPointEnum.PICK_TWO_POINTS, this.Localization.GetText("SelectListofPoints3D"));
-                ModelObject MO = pickState.picker.PickObject(Picker.PickObjectEnum.PICK_ONE_PART, this.Localization.GetText("SelectB1"));
+                ArrayList pickedPoints = pickState.picker.PickPoints(Picker.PickPointEnum.PICK_TWO_POINTS, this.Localization.GetText("SelectListofPoints3D"));
+                ModelObject firstPart = pickState.picker.PickObject(Picker.PickObjectEnum.PICK_ONE_PART, this.Localization.GetText("SelectB1"));
                 pickState.pickedObject = null;
                 pickState.pickDone = false;
                 // The second beam is picked on its own thread while another thread watches for a
@@ -140,17 +140,17 @@ namespace PrivaTra
                     Thread.Sleep(100);
                 }
 
-                PointGeoList.Add(new InputDefinition(TempList[0] as Point));
-                PointGeoList.Add(new InputDefinition(TempList[1] as Point));
-                PointGeoList.Add(new InputDefinition(MO.Identifier));
+                inputDefinitions.Add(new InputDefinition(pickedPoints[0] as Point));
+                inputDefinitions.Add(new InputDefinition(pickedPoints[1] as Point));
+                inputDefinitions.Add(new InputDefinition(firstPart.Identifier));
                 // A null pickedObject means the second pick was skipped, so the list has three
                 // entries instead of four.
                 if (pickState.pickedObject != null)
                 {
-                    PointGeoList.Add(new InputDefinition(pickState.pickedObject.Identifier));
+                    inputDefinitions.Add(new InputDefinition(pickState.pickedObject.Identifier));
                 }
 
-                return PointGeoList;
+                return inputDefinitions;
             }
             catch
             {
@@ -485,20 +485,20 @@ namespace PrivaTra
         /// appended. With four or fewer points, the ref parameter is pointed at the same list
         /// instead of a copy, and any earlier contents of the target are dropped.
         /// </summary>
-        private void CollectSortedPoints(ref List<Point> HelpBendAddList, List<Point> HelpMCList)
+        private void CollectSortedPoints(ref List<Point> target, List<Point> points)
         {
-            int Countpi = HelpMCList.Count;
-            if(Countpi > 4)
+            int count = points.Count;
+            if(count > 4)
             {
-                HelpMCList.Sort();
-                HelpBendAddList.Add(HelpMCList[0]);
-                HelpBendAddList.Add(HelpMCList[1]);
-                HelpBendAddList.Add(HelpMCList[2]);
-                HelpBendAddList.Add(HelpMCList[3]);
+                points.Sort();
+                target.Add(points[0]);
+                target.Add(points[1]);
+                target.Add(points[2]);
+                target.Add(points[3]);
             }
             else
             {
-                HelpBendAddList = HelpMCList;
+                target = points;
             }
         }
 
