@@ -1,4 +1,3 @@
-
 namespace PrivaTra
 {
     public partial class MainForm : Tekla.Structures.Dialog.PluginFormBase
